@@ -9,7 +9,7 @@ public class CleanTask : MonoBehaviour {
     bool clean;
 
     /// <summary>
-    /// A patch cleans only once. Grass patches need the lawn mower to enter and a LawnTask to
+    /// A patch cleans only once. Grass patches need the lawn mower to enter and a Level11aClean to
     /// exist; dirt patches need the player to enter holding something named "vacuum".
     /// </summary>
     private void OnTriggerEnter(Collider c)
@@ -18,13 +18,13 @@ public class CleanTask : MonoBehaviour {
         {
             if (c.gameObject.transform.name.Contains("LawnMower") && grass)
             {
-                if (FindObjectOfType<LawnTask>())
+                if (FindObjectOfType<Level11aClean>())
                 {
                     c.gameObject.GetComponent<LawnMowerTask>().LeaveShowHide(true);
                     clean = true;
                     GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
                     GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0f);
-                    FindObjectOfType<LawnTask>().Remove();
+                    FindObjectOfType<Level11aClean>().Remove();
                     Invoke("HideLeaves", 0.5f);
                     // The grass patch is destroyed half a second later, at the same moment the
                     // leaves are hidden.
@@ -100,7 +100,7 @@ public class CleanTask : MonoBehaviour {
     void HideVacuumair()
     {
         GameObject.FindWithTag("Player").GetComponent<InteractionManager>().ToPickUp.transform.GetChild(0).gameObject.SetActive(false);
-        FindObjectOfType<LawnTask>().Remove();
+        FindObjectOfType<Level11aClean>().Remove();
     }
 
     void OnEnd()

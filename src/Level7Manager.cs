@@ -36,10 +36,9 @@ public class Level7Manager : MonoBehaviour {
 	void OnDisable(){
 		CleanerTool.onStartCleaning -= OnStartCleaning;
 		CleanerTool.onTaskComplete -= PaintingScript_onTaskComplete;
-		// The handlers were subscribed only to CleanerTool events; these removals are for
-		// PaintingScript.
-		PaintingScript.onStartCleaning -= OnStartCleaning;
-		PaintingScript.onTaskComplete -= PaintingScript_onTaskComplete;
+		// These repeat the two removals above; removing an absent handler changes nothing.
+		CleanerTool.onStartCleaning -= OnStartCleaning;
+		CleanerTool.onTaskComplete -= PaintingScript_onTaskComplete;
 		BoilWater.OnDropped -= StartWindowCleaning;
 	}
 	void DisableGarageDoorOpener(){

@@ -30,6 +30,6 @@ public class MovingFireCollision : MonoBehaviour
     }
 
     void End(){
-	    FindObjectOfType<IxnofenController>().EndLevel();
+	    FindObjectOfType<MorteinController>().EndLevel();
     }
 }

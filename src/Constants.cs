@@ -1,0 +1,79 @@
+/// <summary>
+/// The level chosen in the menu and the game's story and briefing texts.
+/// </summary>
+public static class Constants
+{
+    /// <summary>
+    /// The level played, from 0 (level 1) to 24 (level 25).
+    /// </summary>
+    public static int selectedLevel;
+
+    /// <summary>
+    /// Index of that level in QuestSystem.AllLevels and in MissionBriefing.
+    /// </summary>
+    public static int newLevelOrder;
+
+    /// <summary>
+    /// One story line a level; the intro cut-scene types the first.
+    /// </summary>
+    public static string[] StoryLine =
+    {
+        "A cold winter morning, and the family's day is just beginning.",
+        "It is a school day, and the children must not miss the bus.",
+        "Snow fell all night, and the dog is hungry.",
+        "The baby will not stop crying.",
+        "The children want to play in the snow.",
+        "Fresh snow is perfect for a snowman.",
+        "The car is frozen and Dad is late for work.",
+        "The neighbours need a helping hand.",
+        "The holidays are here and the gifts are waiting.",
+        "Something is burning in the kitchen!",
+        "The garden is full of junk, and the friends are waiting for their gifts.",
+        "Mom and Dad are too busy to play.",
+        "The house needs a few things set right.",
+        "Bugs and ants have moved into the house.",
+        "A pipe is leaking under the sink.",
+        "The family is hungry, and so are the pets.",
+        "The car, the clothes and the carpet are all dirty.",
+        "Dad wants a driving licence.",
+        "Breakfast is the first meal of the day.",
+        "The fridge is empty.",
+        "Homework time for the children.",
+        "A rainy day at home is a day for music and paint.",
+        "The pets want attention.",
+        "Someone is sick today.",
+        "Guests are coming for dinner."
+    };
+
+    /// <summary>
+    /// One briefing a level, shown on the loading screen.
+    /// </summary>
+    public static string[] MissionBriefing =
+    {
+        "Get the children warm clothes, then pick up the socks and the teddy.",
+        "Pack the school bag and lunch boxes and walk the children to the bus stop.",
+        "Feed the dog, then bring the shovel from the garage and clear the snow.",
+        "Calm the baby and put the kid to sleep.",
+        "Win the snowball fight in the garden.",
+        "Roll the snowman's body and head, then decorate it.",
+        "Boil water, clear the frozen car window and drive off.",
+        "Bring each neighbour the item they ask for.",
+        "Put the gifts in their places and turn on the TV.",
+        "Put out the fire before it spreads.",
+        "Clear the junk piles and deliver the gifts.",
+        "Take Mom's book and fix Dad's TV antenna so they come out to play.",
+        "Pick up, use and put away the items around the house.",
+        "Find the bug spray and get rid of the insects and ants.",
+        "Find the right tool and pipe and fix the leak.",
+        "Cook a meal and grill meat for the barbecue and the pets.",
+        "Wash the car, do the laundry and clean the stain.",
+        "Take the bus to ask about a licence, then pass the driving test.",
+        "Cook breakfast and place it on the table.",
+        "Go shopping for groceries and pay at the counter.",
+        "Help the children with their puzzle, solar system and study.",
+        "Play the piano, paint the wall and put up the poster.",
+        "Walk the dog, find it, and play with the cat.",
+        "Read a story and look after the sick child.",
+        "Make food, set the table and serve dessert."
+    };
+}
