@@ -7,7 +7,7 @@ public class ArrowDirection : MonoBehaviour {
 	void Update () {
         // Target must be assigned, since Update reads it every frame.
         var direction = Target.position - transform.position;
-        direction.y = transform.position.y;
+        direction.y = 0;
         transform.forward = direction;
     }
 }

@@ -37,8 +37,8 @@ public class DropTask : MonoBehaviour
             // Clearing the tag stops the item being picked up again.
             gameObject.transform.tag = "Untagged";
 
-            // This check is not part of the else-if chain below, so in a BBQ scene the chain still
-            // runs after it.
+            // In a BBQ scene the drop ends here: the grill is used next, so the chain below (whose
+            // last branch completes the task) must not run.
             if (FindObjectOfType<BBQTask>())
             {
                 transform.position = DropPosition.position;
@@ -46,6 +46,7 @@ public class DropTask : MonoBehaviour
                 FindObjectOfType<BBQTask>().HaveMeat = true;
                 FindObjectOfType<BBQTask>().tc.enabled = true;
                 FindObjectOfType<BBQTask>().ShowUseButton();
+                return;
             }
             if (gameObject.name == "PaintBucketGreen")
                 DropPosition.GetComponent<BoxCollider>().enabled = false;

@@ -13,8 +13,8 @@ public class JunkPile : MonoBehaviour
             if (c.gameObject.CompareTag("Player"))
             {
 
-                // Only a held item whose name contains "vacuum" cleans the patch; anything else
-                // entering the trigger gets the hint dialog instead.
+                // Only a held item whose name contains "vacuum" cleans the patch; a player entering
+                // without it gets the hint dialog instead.
                 if (c.gameObject.GetComponent<InteractionManager>().ToPickUp != null && c.gameObject.GetComponent<InteractionManager>().ToPickUp.name.Contains("vacuum"))
                 {
                     GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
@@ -28,10 +28,9 @@ public class JunkPile : MonoBehaviour
                     // destroyed.
                     Invoke("OnEnd", 1.6f);
                 }
-
+                else
+                    SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "clean this dirt patch");
             }
-            else
-                SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "clean this dirt patch");
         }
     }
     private void OnTriggerExit(Collider c)

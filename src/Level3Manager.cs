@@ -130,6 +130,7 @@ public class Level3Manager : MonoBehaviour {
 		// Doubling means half of the tool's percentage fills the bar, so 0.5 done already wins.
 		bar.fillAmount = cleanTool.percentageDone * 2;
 		if(bar.fillAmount >= 1){
+			isWin = true;
 			SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton , false);
 			GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
 			GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat( "motion" , 0);

@@ -361,6 +361,10 @@ public class MenuItemInteraction : MonoBehaviour
         {
             ItManager.ToUse.GetComponent<DogWalk>().SetBehavior();
         }
+        if (ItManager.ToUse.GetComponent<FeedTask>())
+        {
+            ItManager.ToUse.GetComponent<FeedTask>().Feed();
+        }
         if (ItManager.ToUse.GetComponent<UseBottle>())
         {
             ItManager.ToUse.GetComponent<UseBottle>().PlayUseBottleAnimation();

@@ -23,6 +23,9 @@ public class OpenBehaviour : MonoBehaviour
 
     public void OpenDoor()
     {
+        // A fridge door hands its opening on to FridgeTask, which frees the meat inside.
+        if (!open && GetComponent<FridgeTask>())
+            GetComponent<FridgeTask>().Open();
         open = true;
     }
 

@@ -43,6 +43,8 @@ public class PuzzleGameTask : MonoBehaviour
 	{
 		// Called from outside when the puzzle finishes; the task is reported complete 7 s later,
 		// after both closing lines.
+		// The pause button hidden when the game was asked for comes back with the game closed.
+		SingletonForScripts<References>.Instance.ShowHideButton (ButtonType.pause, true);
 		StartCoroutine (Chat ("Here you go Monica.", 0.0f));
 		StartCoroutine (Chat ("Thanks Mom!", 3.5f));
 		Invoke ("EndTask", 7F);

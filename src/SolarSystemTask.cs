@@ -37,6 +37,8 @@ public class SolarSystemTask : MonoBehaviour
 
 	public void EndGame ()
 	{
+		// The pause button hidden when the game was asked for comes back with the game closed.
+		SingletonForScripts<References>.Instance.ShowHideButton (ButtonType.pause, true);
 		StartCoroutine (Chat ("Here you go Chandler.", 0.0f));
 		StartCoroutine (Chat ("Thanks Mom!", 3.5f));
 		Invoke ("EndTask", 7F);

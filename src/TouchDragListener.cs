@@ -36,7 +36,7 @@ public class TouchDragListener : MonoBehaviour
 			return;
 		}
 		// Any other drop sends the item back to where it started.
-		transform.position = initPos;
+		transform.localPosition = initPos;
 
 	}
 

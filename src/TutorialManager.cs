@@ -97,12 +97,11 @@ public class TutorialManager : SingletonForScripts<TutorialManager>
     }
 
     /// <summary>
-    /// Coroutine that waits time seconds and then deactivates the whole Dialog object, not just its
-    /// first child. After this, DialogBox alone cannot make the box visible again.
+    /// Coroutine that waits time seconds and then hides the box, so DialogBox can show it again.
     /// </summary>
     public System.Collections.IEnumerator HideDialogueBox(float time)
     {
         yield return new WaitForSeconds(time);
-        Dialog.SetActive(false);
+        HideDialogBox();
     }
 }

@@ -17,7 +17,7 @@ public class splashscreen_live : MonoBehaviour {
 	
 	void Update (){
 		if (Checked == true) {
-			if (splash_screen.color.a < 250) {
+			if (splash_screen.color.a < 1f) {
 				splash_screen.color = new Color (splash_screen.color.r, splash_screen.color.g, splash_screen.color.b, splash_screen.color.a + 0.01f);
 			}
 		}

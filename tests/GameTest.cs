@@ -12,6 +12,9 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        foreach (var axis in new[] { "Horizontal", "Vertical", "HorizontalTouch" }) ETCInput.SetAxis(axis, 0);
+        ETCInput.SetButton("Up", false);
+        UnityEngine.SceneManagement.SceneManager.onSceneLoad = null;
         Constants.selectedLevel = Constants.newLevelOrder = 0;
     }
 

@@ -351,7 +351,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            if (Time.frameCount < resumeFrame || Time.time < resumeTime || Time.realtimeSinceStartup < resumeRealtime) return false;
+            if (Time.frameCount < resumeFrame || Time.time + 1e-4f < resumeTime || Time.realtimeSinceStartup + 1e-4f < resumeRealtime) return false;
             if (waitingOn is Coroutine c) return c.done;
             if (waitingOn is AsyncOperation op) return op.isDone;
             return true;
@@ -447,6 +447,8 @@ namespace UnityEngine
                 pendingDestroy.Clear();
                 Exceptions.Clear();
                 Time.timeScale = 1f;
+                Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0f;
+                Time.frameCount = 0;
             }
         }
 
@@ -501,7 +503,7 @@ namespace UnityEngine
         {
             for (int guard = 0; guard < 1000; guard++)
             {
-                var next = invokes.Where(i => i.due <= Time.time + 1e-5f).OrderBy(i => i.due).FirstOrDefault();
+                var next = invokes.Where(i => i.due <= Time.time + 1e-4f).OrderBy(i => i.due).FirstOrDefault();
                 if (next == null) return;
                 if (next.repeat > 0f) next.due += next.repeat; else invokes.Remove(next);
                 if (next.target.destroyed) { invokes.Remove(next); continue; }
@@ -511,7 +513,7 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            var due = pendingDestroy.Where(p => p.Value <= Time.time + 1e-5f).ToList();
+            var due = pendingDestroy.Where(p => p.Value <= Time.time + 1e-4f).ToList();
             foreach (var p in due)
             {
                 pendingDestroy.Remove(p);
@@ -531,22 +533,31 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToList()) if (!(c is Transform)) DestroyNow(c);
+                // Every component is still there while its siblings get OnDisable and OnDestroy.
+                foreach (var c in go.components.ToList()) if (!(c is Transform)) Release(c);
+                foreach (var c in go.components) c.destroyed = true;
+                go.components.RemoveAll(c => !(c is Transform));
                 go.transform.SetParent(null);
                 go.transform.destroyed = true;
                 go.destroyed = true;
                 objects.Remove(go);
                 return;
             }
-            if (obj is MonoBehaviour mb)
+            if (obj is Component comp)
             {
-                if (mb.awoken && mb.enabled && mb.go.activeInHierarchy) Call(mb, "OnDisable", null);
-                if (mb.awoken) Call(mb, "OnDestroy", null);
-                mb.StopAllCoroutines();
-                invokes.RemoveAll(i => i.target == mb);
+                Release(comp);
+                comp.go.components.Remove(comp);
             }
-            if (obj is Component comp) comp.go.components.Remove(comp);
             obj.destroyed = true;
+        }
+
+        static void Release(Component c)
+        {
+            if (!(c is MonoBehaviour mb)) return;
+            if (mb.awoken && mb.enabled && mb.go.activeInHierarchy) Call(mb, "OnDisable", null);
+            if (mb.awoken) Call(mb, "OnDestroy", null);
+            mb.StopAllCoroutines();
+            invokes.RemoveAll(i => i.target == mb);
         }
 
         internal static void Awaken(Component c)

@@ -41,10 +41,10 @@ namespace UnityEngine
     public struct NavMeshHit { public Vector3 position; }
     public static class NavMesh
     {
-        /// <summary>Every point is on the mesh: the hit is the point itself.</summary>
+        /// <summary>The mesh is the flat ground at y = 0: the hit is the point dropped onto it.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition };
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z) };
             return true;
         }
     }
