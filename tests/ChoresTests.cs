@@ -6,52 +6,23 @@ using S = LevelScene;
 
 public abstract class ChoreTest : GameTest
 {
-    protected LevelScene s;
-    protected static GameObject P { get { return S.Player; } }
-    protected static GameObject F(string name) { return GameObject.Find(name); }
-    protected static T Add<T>(string name, GameObject parent, string tag = null) where T : Component
-    {
-        return S.Obj(name, parent, tag).AddComponent<T>();
-    }
     protected static BoxCollider Box(GameObject g, bool on = true) { var b = g.AddComponent<BoxCollider>(); b.enabled = on; return b; }
     protected static DropTask Dropper(string name, GameObject root, Transform at, string tag = "PickupItem")
     {
-        var d = Add<DropTask>(name, root, tag);
+        var d = Add<DropTask>(name, root, tag: tag);
         d.DropPosition = at;
         Box(d.gameObject);
         return d;
     }
     protected void Play(int level, GameObject[] tasks, string[] objectives, Action<LevelScene> extra = null)
     {
-        s = Level(level, tasks, new string[tasks.Length].Select((t, i) => "T" + i).ToArray(), x =>
+        Level(level, tasks, new string[tasks.Length].Select((t, i) => "T" + i).ToArray(), x =>
         {
-            x.objectives.levels = new ObjectiveManager.LevelObjectives[level + 1];
-            x.objectives.levels[level] = new ObjectiveManager.LevelObjectives { objectives = objectives };
+            SetObjectives(x, level, objectives);
             if (extra != null) extra(x);
         });
     }
-    protected string Dialog { get { return s.tutorials.Dialog.transform.GetChild(0).gameObject.activeSelf ? s.tutorials.Dialog_Text.text : null; } }
-    protected string Objective { get { return s.objectives.objectiveText.text; } }
     protected bool Shown(GameObject button) { return button.activeSelf; }
-    /// <summary>Touches the item or place, presses the pickup button, and plays the animation's PickInHand event when asked.</summary>
-    protected void Hand(string name, bool anim = true)
-    {
-        S.Touch(P, F(name));
-        s.Press(s.refs.PickUp);
-        if (anim) P.SendMessage("PickInHand");
-        Engine.Run(1.1f);
-    }
-    protected void Use(string name)
-    {
-        S.Touch(P, F(name));
-        s.Press(s.refs.Use);
-    }
-    protected void Done()
-    {
-        Engine.Run(12f);
-        Assert.True(s.completePanel.activeSelf);
-        Assert.Empty(Engine.Exceptions);
-    }
 }
 
 public class ChoresTests : ChoreTest
@@ -73,7 +44,7 @@ public class ChoresTests : ChoreTest
         bd.enabled = false;
         Box(baby.gameObject);
         Dropper("Milk", t, S.Obj("FeedPoint", t, "dropPlace").transform);
-        Add<GetKidToSleepTask>("Cradle", t, "UseItem").baby = baby.gameObject;
+        Add<GetKidToSleepTask>("Cradle", t, tag: "UseItem").baby = baby.gameObject;
         Play(3, new[] { t }, new[] { "Calm", "Feed", "Carry", "Crib", "Sleep" });
         Assert.True(SingeltonBase<SoundManager>.Instance.loopedSource.isPlaying);
         Assert.True(F("TvImage").activeSelf);
@@ -85,23 +56,23 @@ public class ChoresTests : ChoreTest
         Assert.Equal("Feed", Objective);
 
         S.Touch(P, F("Baby"));
-        Assert.False(Shown(s.refs.PickUp));
-        Hand("Milk");
-        Hand("FeedPoint");
-        Assert.True(Shown(s.refs.PickUp));
+        Assert.False(Shown(scene.refs.PickUp));
+        PickUpOrDrop("Milk");
+        PickUpOrDrop("FeedPoint");
+        Assert.True(Shown(scene.refs.PickUp));
         Assert.Equal("PickupItem", F("Baby").tag);
-        Hand("Baby");
+        PickUpOrDrop("Baby");
         Assert.Equal(P.GetComponent<HandPosition>().Hand, F("Baby").transform.parent);
-        Hand("Crib", false);
+        PickUpOrDrop("Crib", false);
         Assert.Equal("CribPoint", F("Baby").transform.parent.name);
-        Done();
+        AssertLevelCompletes(12f);
     }
 
     [Fact]
     public void J34_PlacingThingsAcrossSevenTasks()
     {
         var deco = S.TaskPrefab("Decorate");
-        var pos = Add<DropPlaceTargets>("Positions", deco, "dropPlace");
+        var pos = Add<DropPlaceTargets>("Positions", deco, tag: "dropPlace");
         Box(pos.gameObject);
         var glows = Enumerable.Range(1, 6).Select(i => S.Obj("glow" + i, pos.gameObject, null, false)).ToArray();
         pos.glow1 = glows[0]; pos.glow2 = glows[1]; pos.glow3 = glows[2]; pos.glow4 = glows[3]; pos.glow5 = glows[4]; pos.glow6 = glows[5];
@@ -111,64 +82,64 @@ public class ChoresTests : ChoreTest
         Dropper("Plant", plants, Box(S.Obj("Pot1", plants, "dropPlace")).transform);
         Dropper("Plant2", plants, Box(S.Obj("Pot2", plants, "dropPlace")).transform);
         var bin = S.TaskPrefab("Dustbin");
-        var dustbin = Add<DustbinTask>("Bin", bin, "dropPlace");
+        var dustbin = Add<DustbinTask>("Bin", bin, tag: "dropPlace");
         for (int i = 0; i < 6; i++) Dropper("paper" + i, bin, dustbin.transform);
         var socks = S.TaskPrefab("Socks");
-        var dad = Add<SocksTask>("Dad", socks, "dropPlace");
+        var dad = Add<SocksTask>("Dad", socks, tag: "dropPlace");
         dad.gameObject.AddComponent<Animator>();
         Dropper("Socks", socks, dad.transform);
         var tidy = S.TaskPrefab("Tidy");
-        var chips = Add<ChipsPlace>("Shelf", tidy, "dropPlace");
-        var bags = Add<BagBookBallDrop>("Cupboard", tidy, "dropPlace");
+        var chips = Add<ChipsPlace>("Shelf", tidy, tag: "dropPlace");
+        var bags = Add<BagBookBallDrop>("Cupboard", tidy, tag: "dropPlace");
         chips.bDrop = bags; bags.chips = chips;
         foreach (var n in new[] { "Crisps_C", "Crisps_D" }) Dropper(n, tidy, chips.transform);
         foreach (var n in new[] { "bag", "book", "ball" }) Dropper(n, tidy, bags.transform);
         var table = S.TaskPrefab("Table");
-        Add<MakeTableTask>("Dining", table, "dropPlace").spoonForks = 2;
+        Add<MakeTableTask>("Dining", table, tag: "dropPlace").spoonForks = 2;
         foreach (var n in new[] { "spoon", "fork" }) Dropper(n, table, F2(table, "Dining"));
         var fridge = S.TaskPrefab("Fridge");
-        var door = Add<FridgeTask>("FridgeDoor", fridge, "OpenItem");
+        var door = Add<FridgeTask>("FridgeDoor", fridge, tag: "OpenItem");
         door.gameObject.AddComponent<OpenBehaviour>();
-        var meat = Add<FindTask>("Meat", fridge, "PickupItem");
+        var meat = Add<FindTask>("Meat", fridge, tag: "PickupItem");
         door.MeatColliderActive = Box(meat.gameObject, false);
         Play(12, new[] { deco, plants, bin, socks, tidy, table, fridge }, new[] { "Deco", "D2", "D3", "D4", "D5", "D6" });
 
         S.Touch(P, F("Positions"));
-        Assert.False(Shown(s.refs.PickUp));
-        Hand("Deco1");
+        Assert.False(Shown(scene.refs.PickUp));
+        PickUpOrDrop("Deco1");
         Assert.True(F("glow1").activeSelf);
         Assert.Equal("D2", Objective);
-        Hand("Positions");
+        PickUpOrDrop("Positions");
         Assert.Null(F("glow1"));
         Assert.True(F("Deco2").GetComponent<BoxCollider>().enabled);
-        for (int i = 2; i <= 6; i++) { Hand("Deco" + i); Hand("Positions"); }
+        for (int i = 2; i <= 6; i++) { PickUpOrDrop("Deco" + i); PickUpOrDrop("Positions"); }
         Assert.Equal("Positions", F("Deco6").transform.parent.name);
         Assert.True(P.GetComponent<PlayerController>().isBusy);
         Engine.Run(10f);
         Assert.NotNull(F("Plants(Clone)"));
 
-        Hand("Plant"); Hand("Pot1");
-        Hand("Plant2"); Hand("Pot2");
+        PickUpOrDrop("Plant"); PickUpOrDrop("Pot1");
+        PickUpOrDrop("Plant2"); PickUpOrDrop("Pot2");
         Engine.Run(12f);
-        for (int i = 0; i < 6; i++) { Hand("paper" + i); Hand("Bin"); }
+        for (int i = 0; i < 6; i++) { PickUpOrDrop("paper" + i); PickUpOrDrop("Bin"); }
         Assert.Null(F("paper5"));
         Engine.Run(12f);
-        Hand("Socks"); Hand("Dad");
+        PickUpOrDrop("Socks"); PickUpOrDrop("Dad");
         Assert.True(F("Dad").GetComponent<Animator>().IsTriggerSet("pickBottle"));
         Assert.Equal("Thanks Honey!", Dialog);
         Engine.Run(11f);
-        foreach (var n in new[] { "Crisps_C", "bag", "Crisps_D", "book" }) { Hand(n); Hand(n.StartsWith("Crisps") ? "Shelf" : "Cupboard"); }
+        foreach (var n in new[] { "Crisps_C", "bag", "Crisps_D", "book" }) { PickUpOrDrop(n); PickUpOrDrop(n.StartsWith("Crisps") ? "Shelf" : "Cupboard"); }
         Assert.NotNull(F("Tidy(Clone)"));
-        Hand("ball"); Hand("Cupboard");
+        PickUpOrDrop("ball"); PickUpOrDrop("Cupboard");
         Engine.Run(11f);
-        Hand("spoon"); Hand("Dining");
-        Hand("fork"); Hand("Dining");
+        PickUpOrDrop("spoon"); PickUpOrDrop("Dining");
+        PickUpOrDrop("fork"); PickUpOrDrop("Dining");
         Engine.Run(11f);
         S.Touch(P, F("FridgeDoor"));
         Engine.Run(1.2f);
         Assert.True(F("Meat").GetComponent<BoxCollider>().enabled);
-        Hand("Meat");
-        Done();
+        PickUpOrDrop("Meat");
+        AssertLevelCompletes(12f);
     }
     static Transform F2(GameObject root, string name) { return root.transform.Find(name); }
 
@@ -176,7 +147,7 @@ public class ChoresTests : ChoreTest
     public void J36_GrandpaUnlocksPianoPlayedUntilMusicStops()
     {
         var t = S.TaskPrefab("Piano");
-        var piano = Add<PlaySequence>("Piano", t, "UseItem");
+        var piano = Add<PlaySequence>("Piano", t, tag: "UseItem");
         piano.gameObject.AddComponent<PlayPiano>();
         piano.gameObject.AddComponent<AudioSource>();
         Box(piano.gameObject);
@@ -184,7 +155,7 @@ public class ChoresTests : ChoreTest
         Play(21, new[] { t }, new[] { "Grandpa", "Piano", "Done" });
 
         S.Touch(P, F("Piano"));
-        Assert.False(Shown(s.refs.Use));
+        Assert.False(Shown(scene.refs.Use));
         S.Touch(P, F("Grandpa"));
         Assert.Equal("I'm very angry...!!!  >:( ", Dialog);
         Assert.Equal("Piano", Objective);
@@ -193,54 +164,54 @@ public class ChoresTests : ChoreTest
         Use("Piano");
         Assert.True(F("Piano").GetComponent<AudioSource>().isPlaying);
         Assert.True(P.GetComponent<PlayerController>().isBusy);
-        Assert.False(Shown(s.refs.Use));
+        Assert.False(Shown(scene.refs.Use));
         P.SendMessage("StopMusic");
         Assert.False(F("Piano").GetComponent<AudioSource>().isPlaying);
         Assert.Equal("Done", Objective);
-        Done();
+        AssertLevelCompletes(12f);
     }
 
     [Fact]
     public void J37_PaintTheWallTwiceThenPasteThePoster()
     {
         var t = S.TaskPrefab("Paint");
-        var paint = Add<PaintTask>("PaintShelf", t, "UseItem");
+        var paint = Add<PaintTask>("PaintShelf", t, tag: "UseItem");
         Box(paint.gameObject);
         var bucket = Dropper("PaintBucketGreen", t, Box(S.Obj("BucketPlace", t, "dropPlace")).transform, "Untagged");
         bucket.GetComponent<BoxCollider>().enabled = false;
         paint.bucket = bucket.gameObject;
         Box(Add<PaintBrushBehavior>("PaintBrush", t).gameObject, false);
-        var wall = Add<WallBehavior>("Wall", t, "UseItem");
+        var wall = Add<WallBehavior>("Wall", t, tag: "UseItem");
         Box(wall.gameObject, false);
         wall.gameObject.AddComponent<Renderer>().material.color = new Color(1, 1, 1, 0);
         S.Obj("PlayerStandingPosition", t).transform.localPosition = new Vector3(2, 0, 3);
         var post = S.TaskPrefab("Poster");
         Box(S.Obj("Poster", post, "PickupItem"));
-        Add<PostTask>("PosterSpot", post, "UseItem");
+        Add<PostTask>("PosterSpot", post, tag: "UseItem");
         Play(21, new[] { t, post }, new[] { "Shelf", "Bucket", "Carry", "Brush", "Paint", "Again", "Paste", "End" });
 
         S.Touch(P, F("PaintBucketGreen"));
-        Assert.False(Shown(s.refs.PickUp));
+        Assert.False(Shown(scene.refs.PickUp));
         Use("PaintShelf");
         Assert.Equal("Bucket", Objective);
-        Hand("PaintBucketGreen");
-        Hand("BucketPlace", false);
+        PickUpOrDrop("PaintBucketGreen");
+        PickUpOrDrop("BucketPlace", false);
         Assert.Equal("PickupItem", F("PaintBrush").tag);
-        Hand("PaintBrush");
-        Assert.True(Shown(s.refs.Use));
+        PickUpOrDrop("PaintBrush");
+        Assert.True(Shown(scene.refs.Use));
         Use("Wall");
         Assert.Equal(new Vector3(2, 0, 3), P.transform.localPosition);
         Assert.True(P.GetComponent<Animator>().IsTriggerSet("paint"));
         Engine.Run(6.5f);
         Assert.Equal("Again", Objective);
         Assert.True(F("Wall").GetComponent<Renderer>().material.color.a > 0.1f);
-        Assert.True(Shown(s.refs.Use));
-        s.Press(s.refs.Use);
+        Assert.True(Shown(scene.refs.Use));
+        scene.Press(scene.refs.Use);
         Engine.Run(6.5f);
         Assert.False(P.GetComponent<PlayerController>().isBusy);
         Engine.Run(10f);
 
-        Hand("Poster");
+        PickUpOrDrop("Poster");
         Assert.Equal("Paste", Objective);
         Use("PosterSpot");
         Assert.True(P.GetComponent<Animator>().IsTriggerSet("poster"));
@@ -250,6 +221,6 @@ public class ChoresTests : ChoreTest
         Assert.False(P.GetComponent<HandPosition>().Grabed);
         Engine.Run(2.5f);
         Assert.Equal("End", Objective);
-        Done();
+        AssertLevelCompletes(12f);
     }
 }

@@ -3,11 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ControlsTests : GameTest, System.IDisposable
+public class ControlsTests : GameTest
 {
-    public ControlsTests() { Controls(0, false); }
-    void System.IDisposable.Dispose() { Controls(0, false); Dispose(); }
-
     static void Controls(float h, bool up)
     {
         ETCInput.SetAxis("Horizontal", h);
@@ -167,8 +164,7 @@ public class ControlsTests : GameTest, System.IDisposable
         Assert.False(r.Talk.activeSelf);
         Assert.Null(im.ToTalk);
 
-        LevelScene.Touch(p, Item("FootBall"));
-        s.Press(r.PickUp);
+        PressPickUpAt(Item("FootBall"));
         Assert.False(r.PickUp.activeSelf);
         Assert.True(p.GetComponent<Animator>().IsTriggerSet("pickitem"));
 
@@ -182,6 +178,4 @@ public class ControlsTests : GameTest, System.IDisposable
         Assert.Same(l6.snowmanPos.transform, body.transform.parent);
         Assert.Empty(Engine.Exceptions);
     }
-
-    static string[] Bubbles() { return Object.FindObjectsOfType<ChatPanel>().Select(c => c._text.text).ToArray(); }
 }

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class GameFlowTests : GameTest, System.IDisposable
+public class GameFlowTests : GameTest
 {
     static GameObject Task(string name, string item = null)
     {
@@ -14,8 +14,6 @@ public class GameFlowTests : GameTest, System.IDisposable
     }
     static readonly List<string> loaded = new List<string>();
     static LoadingController loading;
-
-    void System.IDisposable.Dispose() { SceneManager.onSceneLoad = null; Dispose(); }
 
     static void Scenes()
     {

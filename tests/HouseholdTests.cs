@@ -7,62 +7,18 @@ using static LevelScene;
 
 public abstract class HomeTest : GameTest
 {
-    protected LevelScene s;
-    protected static GameObject P { get { return Player; } }
-    protected static GameObject G(string n) { return GameObject.Find(n); }
-    protected static T F<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
     protected static SoundManager Snd { get { return SingeltonBase<SoundManager>.Instance; } }
-
-    protected static GameObject O(string n, GameObject parent, float x = 0, float z = 0, string tag = null, bool active = true)
-    {
-        var g = Obj(n, parent, tag, active);
-        g.transform.localPosition = new Vector3(x, 0, z);
-        return g;
-    }
-
-    protected static T C<T>(string n, GameObject parent, float x = 0, float z = 0, string tag = null, bool active = true) where T : Component
-    {
-        return O(n, parent, x, z, tag, active).AddComponent<T>();
-    }
 
     /// <summary>Objectives "0", "1", ... so the text counts the steps; follow points on the player.</summary>
     protected void Play(int level, Action<LevelScene> extra, params GameObject[] tasks)
     {
-        s = Level(level, tasks, tasks.Select(t => t.name).ToArray(), x =>
+        Level(level, tasks, tasks.Select(t => t.name).ToArray(), x =>
         {
-            x.objectives.levels = new ObjectiveManager.LevelObjectives[level + 1];
-            x.objectives.levels[level] = new ObjectiveManager.LevelObjectives { objectives = Enumerable.Range(0, 40).Select(i => "" + i).ToArray() };
+            SetObjectives(x, level, Enumerable.Range(0, 40).Select(i => "" + i).ToArray());
             Obj("GirlFollowPoint", x.playerPrefab);
             Obj("DogFollowPoint", x.playerPrefab);
             if (extra != null) extra(x);
         });
-    }
-
-    protected int Goal { get { return int.Parse(s.objectives.objectiveText.text); } }
-    protected string Say { get { return s.tutorials.Dialog.transform.GetChild(0).gameObject.activeInHierarchy ? s.tutorials.Dialog_Text.text : null; } }
-
-    /// <summary>Pick up or drop at target; ev delivers the animation's PickInHand event.</summary>
-    protected void Pick(GameObject target, bool ev = true)
-    {
-        Touch(P, target);
-        s.Press(s.refs.PickUp);
-        if (ev) P.SendMessage("PickInHand");
-        Engine.Run(1.2f);
-    }
-
-    protected void Use(GameObject target) { Touch(P, target); s.Press(s.refs.Use); }
-
-    protected static void Until(Func<bool> done, float max = 30f)
-    {
-        for (float t = 0; t < max && !done(); t += 0.05f) Engine.Step();
-        Assert.True(done());
-    }
-
-    protected void End(bool won = true)
-    {
-        Engine.Run(4.5f);
-        Assert.True((won ? s.completePanel : s.failPanel).activeSelf);
-        Assert.Empty(Engine.Exceptions);
     }
 }
 
@@ -95,40 +51,40 @@ public class HouseholdTests : HomeTest
         foreach (var n in new[] { "OldTool", "CorrectTool", "CorrectPipe" })
             O(n, t, 1, 0, "PickupItem").AddComponent<DropTask>().DropPosition = sink.transform;
         Play(14, null, t);
-        fix = F<FixPipe>();
+        fix = Find<FixPipe>();
         Assert.True(Snd.loopedSource.isPlaying);
 
-        Pick(G("OldTool"));
-        Pick(G("Sink"));
-        Assert.Equal("Wrong tool...  Bring the right one.. ", Say);
+        PickUpOrDrop("OldTool");
+        PickUpOrDrop("Sink");
+        Assert.Equal("Wrong tool...  Bring the right one.. ", Dialog);
         Assert.True(fix.leakage.activeSelf);
         Engine.Run(1f);
-        Assert.Null(Say);
+        Assert.Null(Dialog);
 
-        Pick(G("CorrectTool"));
-        Pick(G("Sink"));
+        PickUpOrDrop("CorrectTool");
+        PickUpOrDrop("Sink");
         Assert.False(fix.leakage.activeSelf);
         Assert.True(fix.colliders[0].enabled);
         Assert.False(fix.colliders[1].enabled);
         Assert.False(Snd.loopedSource.isPlaying);
 
-        Pick(G("CorrectPipe"));
+        PickUpOrDrop("CorrectPipe");
         Assert.True(fix.glows[1].activeSelf);
-        Pick(G("Sink"));
+        PickUpOrDrop("Sink");
         Assert.False(fix.glows[1].activeSelf);
         Assert.True(fix.MiniGame.activeSelf);
         Assert.True(P.GetComponent<PlayerController>().isBusy);
-        Assert.Equal(0f, s.menu.GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(0f, scene.menu.GetComponent<CanvasGroup>().alpha);
         foreach (var po in fix.MiniGame.GetComponentsInChildren<PipeObject>().Where(p => p.isPartOfPath))
             for (int k = 0; k < 4 && !po.isConnected; k++) po.GetComponent<Button>().Press();
-        end = F<PipeTaskCompletion>();
+        end = Find<PipeTaskCompletion>();
         Engine.Step();
         Assert.Equal(1f, end.progressFill.fillAmount);
         Assert.True(end.WinParticles.isPlaying);
         Engine.Run(4.1f);
         Assert.False(fix.MiniGame.activeSelf);
         Assert.False(fix.hole.activeSelf);
-        End();
+        AssertLevelCompletes(4.5f);
     }
 
     [Fact]
@@ -138,8 +94,8 @@ public class HouseholdTests : HomeTest
         var stove = O("Stove", cook, 2);
         stove.AddComponent<AudioSource>();
         var ct = stove.AddComponent<CookingTask>();
-        ct.Drop = C<BoxCollider>("PanDrop", stove, 0, 0, "dropPlace");
-        ct.Cook = C<BoxCollider>("CookKnob", stove, 0, 0, "UseItem");
+        ct.Drop = Add<BoxCollider>("PanDrop", stove, 0, 0, "dropPlace");
+        ct.Cook = Add<BoxCollider>("CookKnob", stove, 0, 0, "UseItem");
         ct.Cook.enabled = false;
         ct.fire = O("Fire", stove, 0, 0, null, false);
         ct.Smoke = O("Smoke", stove, 0, 0, null, false);
@@ -169,7 +125,7 @@ public class HouseholdTests : HomeTest
         fp.BBQPlate = O("PlateBBQ", pet, 2, 0, "PickupItem", false);
         O("Meat", pet, 1, 0, "PickupItem").AddComponent<DropTask>().DropPosition = O("PetMeatSpot", pg, 0, 0, "dropPlace").transform;
         var cut = Engine.Prefab(new GameObject("MeatCut"));
-        var bowls = Enumerable.Range(0, 3).Select(i => C<DropMeat>("PetBowl" + i, pet, -i, 0, "UseItem")).ToArray();
+        var bowls = Enumerable.Range(0, 3).Select(i => Add<DropMeat>("PetBowl" + i, pet, -i, 0, "UseItem")).ToArray();
         for (int i = 0; i < 3; i++)
         {
             bowls[i].gameObject.AddComponent<BoxCollider>();
@@ -180,63 +136,63 @@ public class HouseholdTests : HomeTest
         Play(18, null, cook, bbq, pet);
         var busy = P.GetComponent<PlayerController>();
 
-        Use(G("CookKnob"));
+        Use("CookKnob");
         Engine.Run(2f);
-        Assert.Null(G("Fire"));
-        Pick(G("Deeppan"));
-        Pick(G("PanDrop"));
-        Assert.True(F<CookingTask>().Cook.enabled);
-        Use(G("CookKnob"));
+        Assert.Null(F("Fire"));
+        PickUpOrDrop("Deeppan");
+        PickUpOrDrop("PanDrop");
+        Assert.True(Find<CookingTask>().Cook.enabled);
+        Use("CookKnob");
         Engine.Run(2.1f);
-        Assert.NotNull(G("Fire"));
-        Assert.NotNull(G("Smoke"));
+        Assert.NotNull(F("Fire"));
+        Assert.NotNull(F("Smoke"));
         Assert.True(busy.isBusy);
-        Assert.Equal(G("CookSpot").transform.position, P.transform.position);
+        Assert.Equal(F("CookSpot").transform.position, P.transform.position);
         Engine.Run(3f);
         Assert.False(busy.isBusy);
-        Assert.Equal(3, Goal);
-        Use(G("Table"));
-        Assert.NotNull(G("Breakfast"));
+        Assert.Equal(3, ObjectiveNumber);
+        Use("Table");
+        Assert.NotNull(F("Breakfast"));
         Engine.Run(2.1f);
-        Assert.Equal(4, Goal);
+        Assert.Equal(4, ObjectiveNumber);
         Engine.Run(3.5f);
 
-        Use(G("BBQGrill"));
-        Assert.Equal("place meat on bbq grill", Say);
+        Use("BBQGrill");
+        Assert.Equal("place meat on bbq grill", Dialog);
         Engine.Run(3.1f);
-        Assert.Null(Say);
-        Pick(G("Meat"));
-        Pick(G("MeatSpot"));
-        Assert.True(F<BBQTask>().tc.enabled);
-        Assert.True(s.refs.Use.activeSelf);
+        Assert.Null(Dialog);
+        PickUpOrDrop("Meat");
+        PickUpOrDrop("MeatSpot");
+        Assert.True(Find<BBQTask>().tc.enabled);
+        Assert.True(scene.refs.Use.activeSelf);
         Engine.Run(3.5f);
-        Assert.NotNull(G("Barbecue(Clone)"));
-        Use(G("BBQGrill"));
-        Assert.NotNull(G("GrillSmoke"));
+        Assert.NotNull(F("Barbecue(Clone)"));
+        Use("BBQGrill");
+        Assert.NotNull(F("GrillSmoke"));
         Assert.True(busy.isBusy);
         Engine.Run(3.1f);
         Assert.False(busy.isBusy);
         Engine.Run(3.5f);
 
-        Touch(P, G("PetBowl0"));
-        Assert.False(s.refs.Use.activeSelf);
-        Pick(G("Meat"));
-        Pick(G("PetMeatSpot"));
-        Assert.True(s.refs.Use.activeSelf);
-        Use(G("Grill"));
-        Assert.NotNull(G("PetSmoke"));
+        Touch(P, F("PetBowl0"));
+        Assert.False(scene.refs.Use.activeSelf);
+        PickUpOrDrop("Meat");
+        PickUpOrDrop("PetMeatSpot");
+        Assert.True(scene.refs.Use.activeSelf);
+        Use("Grill");
+        Assert.NotNull(F("PetSmoke"));
         Engine.Run(3.1f);
-        Assert.False(G("Grill").GetComponent<BoxCollider>().enabled);
-        Pick(G("PlateBBQ"));
-        Assert.True(F<FindPetFood>().hasPlate);
+        Assert.False(F("Grill").GetComponent<BoxCollider>().enabled);
+        PickUpOrDrop("PlateBBQ");
+        Assert.True(Find<FindPetFood>().hasPlate);
         for (int i = 0; i < 3; i++)
         {
-            Use(G("PetBowl" + i));
-            Assert.NotNull(G("PetBowl" + i).transform.Find("MeatCut(Clone)"));
+            Use("PetBowl" + i);
+            Assert.NotNull(F("PetBowl" + i).transform.Find("MeatCut(Clone)"));
         }
-        Assert.Null(G("PlateBBQ"));
+        Assert.Null(F("PlateBBQ"));
         Engine.Run(3.1f);
-        End();
+        AssertLevelCompletes(4.5f);
     }
 
     static MakeFoodTask Kitchen(GameObject t, bool choco)
@@ -257,11 +213,11 @@ public class HouseholdTests : HomeTest
 
     void Cook(float seconds)
     {
-        Use(G("CookKnob"));
-        Assert.NotNull(G("Flame"));
+        Use("CookKnob");
+        Assert.NotNull(F("Flame"));
         Engine.Run(seconds, 0.25f);
-        s.Press(s.refs.Use);
-        Assert.Null(G("Flame"));
+        scene.Press(scene.refs.Use);
+        Assert.Null(F("Flame"));
     }
 
     [Fact]
@@ -293,51 +249,51 @@ public class HouseholdTests : HomeTest
             O(n, des, 1, 0, n == "sugarBowl" ? "PickupItem" : "Untagged").AddComponent<DropTask>().DropPosition = mf2.transform.Find("PanSpot");
         Play(24, null, soup, des);
 
-        Use(G("WaterBottle"));
+        Use("WaterBottle");
         Assert.True(P.GetComponent<PlayerController>().isBusy);
-        Assert.True(G("WaterBottle").GetComponent<Animator>().GetBool("Use"));
+        Assert.True(F("WaterBottle").GetComponent<Animator>().GetBool("Use"));
         Engine.Run(4.6f);
         Assert.False(P.GetComponent<PlayerController>().isBusy);
-        Assert.True(G("ChickenBowl").GetComponent<BoxCollider>().enabled);
-        Assert.NotNull(G("ChickenGlow"));
-        Pick(G("ChickenBowl"), false);
-        Pick(G("PanSpot"));
-        Assert.True(G("Egg").GetComponent<BoxCollider>().enabled);
-        Pick(G("Egg"));
-        Pick(G("PanSpot"));
-        Assert.Null(G("Egg"));
+        Assert.True(F("ChickenBowl").GetComponent<BoxCollider>().enabled);
+        Assert.NotNull(F("ChickenGlow"));
+        PickUpOrDrop("ChickenBowl", false);
+        PickUpOrDrop("PanSpot");
+        Assert.True(F("Egg").GetComponent<BoxCollider>().enabled);
+        PickUpOrDrop("Egg");
+        PickUpOrDrop("PanSpot");
+        Assert.Null(F("Egg"));
         Cook(30f);
-        Assert.Equal(0, F<MakeFoodTask>().cookedStatus);
-        Assert.True(G("DinnerTable").GetComponent<BoxCollider>().enabled);
-        Pick(G("soupBowl"), false);
-        Pick(G("DinnerTable"));
-        Assert.NotNull(G("Food1"));
-        Assert.Equal("Yumm...  :D ", Say);
+        Assert.Equal(0, Find<MakeFoodTask>().cookedStatus);
+        Assert.True(F("DinnerTable").GetComponent<BoxCollider>().enabled);
+        PickUpOrDrop("soupBowl", false);
+        PickUpOrDrop("DinnerTable");
+        Assert.NotNull(F("Food1"));
+        Assert.Equal("Yumm...  :D ", Dialog);
         Engine.Run(4f);
-        Assert.NotNull(G("Dessert(Clone)"));
+        Assert.NotNull(F("Dessert(Clone)"));
 
-        Touch(P, G("saltBowl"));
-        Assert.False(s.refs.PickUp.activeSelf);
+        Touch(P, F("saltBowl"));
+        Assert.False(scene.refs.PickUp.activeSelf);
         foreach (var n in new[] { "sugarBowl", "saltBowl", "chcoco_powderBowl" })
         {
-            Pick(G(n), false);
-            Pick(G("PanSpot"));
-            Assert.Null(G(n));
+            PickUpOrDrop(n, false);
+            PickUpOrDrop("PanSpot");
+            Assert.Null(F(n));
         }
         Cook(10f);
-        Assert.False(s.tutorials.Timer.activeSelf);
-        Assert.NotNull(G("SideGlow"));
-        Pick(G("chocolateBowl"), false);
-        Pick(G("sidetable"));
-        Assert.Null(G("SideGlow"));
-        End();
+        Assert.False(scene.tutorials.Timer.activeSelf);
+        Assert.NotNull(F("SideGlow"));
+        PickUpOrDrop("chocolateBowl", false);
+        PickUpOrDrop("sidetable");
+        Assert.Null(F("SideGlow"));
+        AssertLevelCompletes(4.5f);
     }
 
     [Fact]
     public void J28_WashCarLaundryStainAndWatchTv()
     {
         var car = TaskPrefab("CarWash");
-        var ct = C<CleanCarTask>("Car", car, 3, 0, "UseItem");
+        var ct = Add<CleanCarTask>("Car", car, 3, 0, "UseItem");
         ct.Car = ct.gameObject;
         ct.gameObject.AddComponent<MeshRenderer>();
         ct.CleanMaterial = new Material(Shader.Find("Standard"));
@@ -360,81 +316,81 @@ public class HouseholdTests : HomeTest
         var b = new[] { "WaterBottle", "VinegarBottle", "DetergentBottle" }.Select((n, i) => O(n, stain, 9 + i, 1.5f)).ToArray();
         foreach (var x in b) { x.AddComponent<Animator>(); x.AddComponent<BoxCollider>().enabled = false; }
         st.aa = b[0]; st.bb = b[1]; st.cc = b[2];
-        st.touch = C<TouchListener>("Touch", stain);
+        st.touch = Add<TouchListener>("Touch", stain);
         st.touch.machine = sm;
 
         var tv = TaskPrefab("WatchTv");
         var set = O("TV", tv, 3, 0, "UseItem");
         set.AddComponent<AudioSource>();
         set.AddComponent<TvTask>().TvImage = O("Screen", set, 0, 0, null, false);
-        C<WatchTask>("Sofa", tv, -3, 0, "UseItem").finalposition = O("Seat", tv, -3, 1).transform;
+        Add<WatchTask>("Sofa", tv, -3, 0, "UseItem").finalposition = O("Seat", tv, -3, 1).transform;
         Play(16, null, car, laundry, stain, tv);
         var pc = P.GetComponent<PlayerController>();
 
-        Use(G("Car"));
-        Assert.Equal("Use Sponge to clean", Say);
-        Pick(G("Sponge"));
-        Use(G("Car"));
-        Assert.NotNull(G("Foam"));
+        Use("Car");
+        Assert.Equal("Use Sponge to clean", Dialog);
+        PickUpOrDrop("Sponge");
+        Use("Car");
+        Assert.NotNull(F("Foam"));
         Assert.True(pc.isBusy);
         Assert.True(P.GetComponent<Animator>().IsTriggerSet("carwash"));
         Engine.Run(6.1f);
-        Assert.Null(G("Foam"));
-        Assert.Same(F<CleanCarTask>().CleanMaterial, G("Car").GetComponent<MeshRenderer>().sharedMaterial);
+        Assert.Null(F("Foam"));
+        Assert.Same(Find<CleanCarTask>().CleanMaterial, F("Car").GetComponent<MeshRenderer>().sharedMaterial);
         Engine.Run(3f);
 
-        Use(G("Washer"));
-        Assert.Equal("place Cloths in side Machine", Say);
-        Pick(G("cloths"));
-        Pick(G("Drum"));
-        Assert.True(s.refs.Use.activeSelf);
+        Use("Washer");
+        Assert.Equal("place Cloths in side Machine", Dialog);
+        PickUpOrDrop("cloths");
+        PickUpOrDrop("Drum");
+        Assert.True(scene.refs.Use.activeSelf);
         Engine.Run(1f);
-        Assert.Null(G("cloths"));
-        s.Press(s.refs.Use);
-        Assert.True(F<WashTask>().Washing);
+        Assert.Null(F("cloths"));
+        scene.Press(scene.refs.Use);
+        Assert.True(Find<WashTask>().Washing);
         Engine.Run(6.1f);
 
-        Pick(G("cloths"));
+        PickUpOrDrop("cloths");
         var at = P.transform.position;
-        Pick(G("Door"));
-        Assert.Equal("add appropriate Material inside Machine. ", Say);
-        Assert.Equal(G("MachineSpot").transform.position, P.transform.position);
+        PickUpOrDrop("Door");
+        Assert.Equal("add appropriate Material inside Machine. ", Dialog);
+        Assert.Equal(F("MachineSpot").transform.position, P.transform.position);
         Engine.Run(3f);
-        var type = F<StainTask>().stainType;
+        var type = Find<StainTask>().stainType;
         foreach (var i in new[] { type % 3, type - 1 })
         {
-            Input.SetMouse(Camera.main.WorldToScreenPoint(G(b[i].name).transform.position), true);
+            Input.SetMouse(Camera.main.WorldToScreenPoint(F(b[i].name).transform.position), true);
             Engine.Step();
             Input.SetMouse(Input.mousePosition, false);
-            Assert.True(G(b[i].name).GetComponent<Animator>().IsTriggerSet("Use"));
+            Assert.True(F(b[i].name).GetComponent<Animator>().IsTriggerSet("Use"));
             Engine.Run(5.1f);
-            Assert.Equal(i == type - 1 ? null : "Wrong material, Choose another one...", Say);
+            Assert.Equal(i == type - 1 ? null : "Wrong material, Choose another one...", Dialog);
         }
-        Assert.True(F<StainTask>().hasMaterial);
+        Assert.True(Find<StainTask>().hasMaterial);
         Assert.Equal(at, P.transform.position);
-        Use(G("Machine"));
+        Use("Machine");
         Engine.Run(6.1f);
 
-        Use(G("Sofa"));
-        Assert.Equal("Switch on Tv", Say);
-        Use(G("TV"));
-        Assert.NotNull(G("Screen"));
-        Use(G("Sofa"));
+        Use("Sofa");
+        Assert.Equal("Switch on Tv", Dialog);
+        Use("TV");
+        Assert.NotNull(F("Screen"));
+        Use("Sofa");
         Assert.False(P.GetComponent<CharacterController>().enabled);
         Assert.True(P.GetComponent<Animator>().IsTriggerSet("sit"));
         Engine.Run(6.1f);
         Assert.True(P.GetComponent<Animator>().IsTriggerSet("stand"));
         Engine.Run(2f);
         Assert.True(P.GetComponent<CharacterController>().enabled);
-        Assert.Equal(10, Goal);
-        End();
+        Assert.Equal(10, ObjectiveNumber);
+        AssertLevelCompletes(4.5f);
     }
 
     [Fact]
     public void J29_AskForGroceriesBreakTheTvAndShop()
     {
         var ask = TaskPrefab("Ask");
-        var at = C<AskForGroceryTask>("Family", ask);
+        var at = Add<AskForGroceryTask>("Family", ask);
         at.HitDist = 1.5f;
         at.Man = O("Man", ask, 5);
         at.boy = O("Boy", ask, -5);
@@ -453,7 +409,7 @@ public class HouseholdTests : HomeTest
         dad.AddComponent<NavMeshAgent>();
         dad.AddComponent<NPCFollow>();
         dad.AddComponent<MomBehaviorShoppingTask>().david = dad;
-        var shop = C<ShoppingTask>("Note", home, 1, 0, "UseItem");
+        var shop = Add<ShoppingTask>("Note", home, 1, 0, "UseItem");
         shop.gameObject.AddComponent<BoxCollider>();
         shop.Dad = dad;
         shop.tvSwitch = sw;
@@ -465,7 +421,7 @@ public class HouseholdTests : HomeTest
         var door = O("Doorway", store, 0, -3);
         door.AddComponent<BoxCollider>();
         door.AddComponent<DoorwayScript>();
-        var sb = C<ShoppingBasket>("shopping_basket", store, 1, 0, "PickupItem");
+        var sb = Add<ShoppingBasket>("shopping_basket", store, 1, 0, "PickupItem");
         sb.Items = O("Shelf", store, 0, 3, null, false);
         for (int i = 0; i < 10; i++) O((i == 4 ? "Bad" : "Good") + "Item" + i, sb.Items, i, 0, "PickupItem");
         sb.counter = O("Counter", store, -3);
@@ -475,86 +431,77 @@ public class HouseholdTests : HomeTest
 
         P.transform.position = new Vector3(4.5f, 0, 0);
         Engine.Step();
-        Assert.Equal("Bring steak, but do take care of budget...", Say);
+        Assert.Equal("Bring steak, but do take care of budget...", Dialog);
         Engine.Run(2.1f);
         P.transform.position = new Vector3(-4.5f, 0, 0);
         Engine.Step();
-        Assert.Equal("I want Nutella... <3", Say);
+        Assert.Equal("I want Nutella... <3", Dialog);
         P.transform.position = new Vector3(4.5f, 0, 0);
         Engine.Run(2.1f);
-        Assert.Null(Say);
+        Assert.Null(Dialog);
         P.transform.position = new Vector3(0, 0, 4.5f);
         Engine.Step();
-        Assert.Equal("Please bring chocolates and candies... :P", Say);
+        Assert.Equal("Please bring chocolates and candies... :P", Dialog);
         Engine.Run(2.1f);
-        Assert.Equal(1, Goal);
+        Assert.Equal(1, ObjectiveNumber);
         P.transform.position = Vector3.zero;
         Engine.Run(3.5f);
 
-        Assert.NotNull(G("Screen"));
-        Use(G("Note"));
-        Dad = G("Dad");
-        Until(() => Vector3.Distance(Dad.transform.position, G("Pos1").transform.position) < 0.01f);
-        Touch(Dad, G("Pos1"));
-        Assert.Null(G("Pos1"));
-        Use(G("TvSwitch"));
+        Assert.NotNull(F("Screen"));
+        Use("Note");
+        Dad = F("Dad");
+        RunUntil(() => Vector3.Distance(Dad.transform.position, F("Pos1").transform.position) < 0.01f);
+        Touch(Dad, F("Pos1"));
+        Assert.Null(F("Pos1"));
+        Use("TvSwitch");
         Engine.Run(1.3f);
-        Assert.Null(G("Screen"));
-        Assert.True(G("TvSwitch").GetComponent<Rigidbody>().useGravity);
+        Assert.Null(F("Screen"));
+        Assert.True(F("TvSwitch").GetComponent<Rigidbody>().useGravity);
         Engine.Run(2f);
-        Until(() => Vector3.Distance(Dad.transform.position, G("Pos2").transform.position) < 0.01f);
-        Touch(Dad, G("Pos2"));
+        RunUntil(() => Vector3.Distance(Dad.transform.position, F("Pos2").transform.position) < 0.01f);
+        Touch(Dad, F("Pos2"));
         Engine.Run(2.1f);
-        Assert.Equal("Oh! What happened to the TV.", Say);
+        Assert.Equal("Oh! What happened to the TV.", Dialog);
         Engine.Run(3f);
-        Assert.Equal("Let's go out for shopping.", Say);
+        Assert.Equal("Let's go out for shopping.", Dialog);
         P.transform.position = new Vector3(0, 0, -6);
-        Until(() => Vector3.Distance(Dad.transform.position, P.transform.position) < 0.01f);
-        Touch(Dad, G("EndTask"));
-        Assert.Equal(4, Goal);
+        RunUntil(() => Vector3.Distance(Dad.transform.position, P.transform.position) < 0.01f);
+        Touch(Dad, F("EndTask"));
+        Assert.Equal(4, ObjectiveNumber);
         Engine.Run(3.5f);
 
-        Touch(P, G("Doorway"));
-        Pick(G("shopping_basket"));
+        Touch(P, F("Doorway"));
+        PickUpOrDrop("shopping_basket");
         Assert.True(P.GetComponent<HandPosition>().basketInHand);
         for (int i = 0; i < 10; i++)
         {
-            var item = G((i == 4 ? "Bad" : "Good") + "Item" + i);
-            Touch(P, item);
-            s.Press(s.refs.PickUp);
-            Assert.Equal(G("shopping_basket").transform, item.transform.parent);
-            if (i == 4) Assert.Equal("Bad choice!!  Item not required..  :(", Say);
+            var item = F((i == 4 ? "Bad" : "Good") + "Item" + i);
+            PressPickUpAt(item);
+            Assert.Equal(F("shopping_basket").transform, item.transform.parent);
+            if (i == 4) Assert.Equal("Bad choice!!  Item not required..  :(", Dialog);
         }
-        Assert.Equal("All items purchased...  Now go back to the Counter...", Say);
-        Assert.True(G("Counter").GetComponent<BoxCollider>().enabled);
+        Assert.Equal("All items purchased...  Now go back to the Counter...", Dialog);
+        Assert.True(F("Counter").GetComponent<BoxCollider>().enabled);
         Engine.Run(30f, 0.25f);
-        Touch(P, G("Doorway"));
-        Touch(P, G("Doorway"));
-        Assert.StartsWith("You have either not bought all items", Say);
-        Touch(P, G("Counter"));
-        Assert.Equal("Have a good day Ma'am... :) ", Say);
-        Touch(P, G("Doorway"));
+        Touch(P, F("Doorway"));
+        Touch(P, F("Doorway"));
+        Assert.StartsWith("You have either not bought all items", Dialog);
+        Touch(P, F("Counter"));
+        Assert.Equal("Have a good day Ma'am... :) ", Dialog);
+        Touch(P, F("Doorway"));
         Assert.True(P.GetComponent<PlayerController>().isBusy);
         Engine.Run(2.1f);
-        Assert.Equal(7, Goal);
-        End();
+        Assert.Equal(7, ObjectiveNumber);
+        AssertLevelCompletes(4.5f);
     }
 
     GameObject Dad;
-
-    static GameObject Walker(string n, GameObject parent, float x, float z)
-    {
-        var g = O(n, parent, x, z);
-        g.AddComponent<Animator>();
-        g.AddComponent<NavMeshAgent>();
-        return g;
-    }
 
     [Fact]
     public void J30_PackTheSchoolBagAndSeeTheKidsOntoTheBus()
     {
         var am = TaskPrefab("SchoolMorning");
-        var arrows = C<ArrowsController>("Arrows", am);
+        var arrows = Add<ArrowsController>("Arrows", am);
         arrows.Arrows = Enumerable.Range(0, 4).Select(i => O("Arrow" + i, am, 0, 0, null, i == 0)).ToArray();
         var girl = Walker("Girl", am, 3, 0);
         girl.tag = "dropPlace";
@@ -567,56 +514,56 @@ public class HouseholdTests : HomeTest
         gl.waterBottle.AddComponent<BoxCollider>().enabled = false;
         gl.glow = O("glow", gl.waterBottle, 0, 0, null, false);
         O("BusStop", am, 0, 20, "BusStop").AddComponent<BusStopTask>();
-        var bus = C<BussMove>("Bus", am, 0, 24);
-        bus.wheel = new[] { C<WheelRotate>("Wheel", bus.gameObject) };
+        var bus = Add<BussMove>("Bus", am, 0, 24);
+        bus.wheel = new[] { Add<WheelRotate>("Wheel", bus.gameObject) };
         bus.kids = new[] { Walker("Kid1", am, 5, 5), Walker("Kid2", am, -5, 5) };
         foreach (var k in bus.kids) k.AddComponent<SchoolBusNpc>();
 
         var board = TaskPrefab("BoardBus");
-        var sb = C<SchoolBusMove>("SchoolBus", board, 190);
+        var sb = Add<SchoolBusMove>("SchoolBus", board, 190);
         sb.transform.localEulerAngles = new Vector3(0, 90, 0);
-        sb.wheel = new[] { C<WheelRotate>("Wheel", sb.gameObject) };
+        sb.wheel = new[] { Add<WheelRotate>("Wheel", sb.gameObject) };
         O("BusDoor", sb.gameObject).AddComponent<BusStartTrigger>();
         Walker("Girl", board, 186, 0).AddComponent<NPCFollow>();
         O("LevelEndTrigger", board, 200, 3);
         Play(1, null, am, board);
 
-        Pick(G("SchoolBag"));
-        Assert.Equal(1, F<ArrowsController>().current);
-        Pick(G("Girl"), false);
-        Assert.Equal(G("BagSpot").transform, G("SchoolBag").transform.parent);
-        Assert.NotNull(G("glow"));
-        Pick(G("WaterBottle"));
-        Assert.Null(G("glow"));
-        Pick(G("Girl"));
-        Assert.Equal(G("SchoolBag").transform, G("WaterBottle").transform.parent);
-        Assert.Equal("Thanks Mom!\nYou are the best.", Say);
-        Assert.Equal(3, F<ArrowsController>().current);
-        Assert.Equal(4, Goal);
+        PickUpOrDrop("SchoolBag");
+        Assert.Equal(1, Find<ArrowsController>().current);
+        PickUpOrDrop("Girl", false);
+        Assert.Equal(F("BagSpot").transform, F("SchoolBag").transform.parent);
+        Assert.NotNull(F("glow"));
+        PickUpOrDrop("WaterBottle");
+        Assert.Null(F("glow"));
+        PickUpOrDrop("Girl");
+        Assert.Equal(F("SchoolBag").transform, F("WaterBottle").transform.parent);
+        Assert.Equal("Thanks Mom!\nYou are the best.", Dialog);
+        Assert.Equal(3, Find<ArrowsController>().current);
+        Assert.Equal(4, ObjectiveNumber);
         P.transform.position = new Vector3(0, 0, 20);
-        Until(() => new[] { "Girl", "Kid1", "Kid2" }.All(n => Vector3.Distance(G(n).transform.position, P.transform.position) < 1));
-        Touch(G("Kid1"), G("BusStop"));
-        Touch(G("Kid1"), G("BusStop"));
+        RunUntil(() => new[] { "Girl", "Kid1", "Kid2" }.All(n => Vector3.Distance(F(n).transform.position, P.transform.position) < 1));
+        Touch(F("Kid1"), F("BusStop"));
+        Touch(F("Kid1"), F("BusStop"));
         Engine.Run(1.1f);
-        Assert.False(F<BussMove>().BusMove);
-        Touch(G("Kid2"), G("BusStop"));
+        Assert.False(Find<BussMove>().BusMove);
+        Touch(F("Kid2"), F("BusStop"));
         Engine.Run(1.2f);
-        Assert.Null(G("Kid1"));
-        Assert.True(G("Bus").transform.position.z > 24);
-        Assert.NotEqual(Quaternion.identity, G("Wheel").transform.localRotation);
+        Assert.Null(F("Kid1"));
+        Assert.True(F("Bus").transform.position.z > 24);
+        Assert.NotEqual(Quaternion.identity, F("Wheel").transform.localRotation);
         Engine.Run(3f);
-        Assert.Equal(5, Goal);
+        Assert.Equal(5, ObjectiveNumber);
         Engine.Run(3.5f);
 
-        Touch(G("Girl"), G("BusDoor"));
-        Touch(P, G("BusDoor"));
+        Touch(F("Girl"), F("BusDoor"));
+        Touch(P, F("BusDoor"));
         Assert.True(Snd.loopedSource.isPlaying);
-        Until(() => !F<SchoolBusMove>().BusMove);
-        Assert.True(G("SchoolBus").transform.position.x >= 195);
-        Assert.False(G("Wheel").GetComponent<WheelRotate>().move);
+        RunUntil(() => !Find<SchoolBusMove>().BusMove);
+        Assert.True(F("SchoolBus").transform.position.x >= 195);
+        Assert.False(F("Wheel").GetComponent<WheelRotate>().move);
         Assert.False(Snd.loopedSource.isPlaying);
         Assert.Equal("BUSHORNSOUND", Snd.gamePlayEffectsSource.clip.name);
-        Until(() => Vector3.Distance(G("Girl").transform.position, G("LevelEndTrigger").transform.position) < 0.01f);
+        RunUntil(() => Vector3.Distance(F("Girl").transform.position, F("LevelEndTrigger").transform.position) < 0.01f);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -625,9 +572,9 @@ public class HouseholdTests : HomeTest
     {
         var t = TaskPrefab("Study");
         O("studyingGIRL", t, 3, 0, "UseItem");
-        var m = C<study_level_manager>("StudyManager", t);
+        var m = Add<study_level_manager>("StudyManager", t);
         m.arrows = new[] { O("BookArrow", t, 0, 0, null, false) };
-        m.colliders = new[] { C<BoxCollider>("BookPlace", t, -3, 0, "dropPlace") };
+        m.colliders = new[] { Add<BoxCollider>("BookPlace", t, -3, 0, "dropPlace") };
         m.colliders[0].enabled = false;
         m.bagpos = O("BagPos", t, 3, 1).transform;
         m.hand_LTargetInPlayer = m.bagpos;
@@ -637,31 +584,31 @@ public class HouseholdTests : HomeTest
         O("glow", bowl, 0, 0, null, false);
         Play(20, null, t);
 
-        Use(G("studyingGIRL"));
-        Assert.Equal("Mom! Please give me my English Book and School Bag", Say);
-        Assert.False(s.refs.Use.activeSelf);
-        Assert.NotNull(G("BookArrow"));
-        Assert.True(G("BookPlace").GetComponent<BoxCollider>().enabled);
-        Assert.Equal(1, Goal);
+        Use("studyingGIRL");
+        Assert.Equal("Mom! Please give me my English Book and School Bag", Dialog);
+        Assert.False(scene.refs.Use.activeSelf);
+        Assert.NotNull(F("BookArrow"));
+        Assert.True(F("BookPlace").GetComponent<BoxCollider>().enabled);
+        Assert.Equal(1, ObjectiveNumber);
         Engine.Run(3f);
-        Assert.Null(Say);
-        Pick(G("EnglishBook"), false);
+        Assert.Null(Dialog);
+        PickUpOrDrop("EnglishBook", false);
         Assert.True(P.GetComponent<CharacterIK>().isActiveIK);
-        Touch(P, G("studyingGIRL"));
-        Assert.False(s.refs.Use.activeSelf);
-        Pick(G("BookPlace"));
-        Assert.Null(G("EnglishBook"));
-        Assert.Equal("PickupItem", G("Bowl").tag);
-        Assert.NotNull(G("glow"));
-        Pick(G("Bowl"), false);
-        Assert.Null(G("glow"));
-        Assert.Equal(4, Goal);
-        Use(G("studyingGIRL"));
-        Assert.Equal("Thank You Mom!", Say);
-        Assert.Equal(G("BagPos").transform.position, G("Bowl").transform.position);
-        Assert.Equal("Untagged", G("studyingGIRL").tag);
-        Assert.Equal(5, Goal);
+        Touch(P, F("studyingGIRL"));
+        Assert.False(scene.refs.Use.activeSelf);
+        PickUpOrDrop("BookPlace");
+        Assert.Null(F("EnglishBook"));
+        Assert.Equal("PickupItem", F("Bowl").tag);
+        Assert.NotNull(F("glow"));
+        PickUpOrDrop("Bowl", false);
+        Assert.Null(F("glow"));
+        Assert.Equal(4, ObjectiveNumber);
+        Use("studyingGIRL");
+        Assert.Equal("Thank You Mom!", Dialog);
+        Assert.Equal(F("BagPos").transform.position, F("Bowl").transform.position);
+        Assert.Equal("Untagged", F("studyingGIRL").tag);
+        Assert.Equal(5, ObjectiveNumber);
         Engine.Run(2.1f);
-        End();
+        AssertLevelCompletes(4.5f);
     }
 }

@@ -5,16 +5,6 @@ using Xunit;
 
 public class InteractionTests : GameTest
 {
-    static GameObject P { get { return LevelScene.Player; } }
-
-    internal static void Act(LevelScene s, GameObject target)
-    {
-        LevelScene.Touch(P, target);
-        s.Press(s.refs.PickUp);
-        P.SendMessage("PickInHand");
-        Engine.Run(1.5f);
-    }
-
     static System.Action<LevelScene> Goals(params string[] g)
     {
         return x => x.objectives.levels = Enumerable.Repeat(new ObjectiveManager.LevelObjectives { objectives = g }, 30).ToArray();
@@ -36,41 +26,34 @@ public class InteractionTests : GameTest
         var anim = P.GetComponent<Animator>();
 
         var shoe = GameObject.Find("OldShoe");
-        Act(s, shoe);
+        PickUpOrDrop(shoe);
         Assert.True(anim.IsTriggerSet("pickitem"));
         Assert.Equal(hands.RightHand, shoe.transform.parent);
         Assert.Null(shoe.GetComponent<Rigidbody>());
-        Act(s, GameObject.Find("Mat"));
+        PickUpOrDrop("Mat");
         Assert.Null(shoe.transform.parent);
         Assert.False(hands.Grabed);
-        Assert.Equal("a", s.objectives.objectiveText.text);
+        Assert.Equal("a", Objective);
 
         var box = GameObject.Find("Toolbox");
-        Act(s, box);
+        PickUpOrDrop(box);
         Assert.True(anim.IsTriggerSet("pickupplant"));
         Assert.Equal(hands.RightHand, box.transform.parent);
         Assert.Equal(new Vector3(0.152f, 0.217f, 0.092f), box.transform.localPosition);
         Assert.False(box.GetComponent<BoxCollider>().enabled);
-        Assert.Equal("b", s.objectives.objectiveText.text);
+        Assert.Equal("b", Objective);
         Engine.Run(8f);
         Assert.Null(GameObject.Find("FindToolbox(Clone)"));
 
         var vase = GameObject.Find("Vase");
-        Act(s, vase);
+        PickUpOrDrop(vase);
         Assert.Equal(hands.Hand, vase.transform.parent);
         Assert.False(s.refs.PickUp.activeSelf);
-        Act(s, GameObject.Find("Shelf"));
+        PickUpOrDrop("Shelf");
         Assert.Equal(GameObject.Find("Shelf").transform, vase.transform.parent);
         Assert.Equal("Untagged", vase.tag);
-        Assert.Equal("d", s.objectives.objectiveText.text);
-        Engine.Run(5f);
-        Assert.True(s.completePanel.activeSelf);
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    static string[] Bubbles()
-    {
-        return Object.FindObjectsOfType<ChatPanel>().Select(c => c._text.text).ToArray();
+        Assert.Equal("d", Objective);
+        AssertLevelCompletes(5f);
     }
 
     [Fact]
@@ -158,7 +141,7 @@ public class InteractionTests : GameTest
         LevelScene.Touch(P, teddy, false);
         Assert.False(t.PickUp.activeSelf);
         LevelScene.Touch(P, ants, false);
-        Act(s, teddy);
+        PickUpOrDrop(teddy);
         Assert.False(t.PickUp.activeSelf || t.Level2Tutorial.activeSelf);
         P.AddComponent<PlayerTrigger>();
         LevelScene.Touch(P, outside);

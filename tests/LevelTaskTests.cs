@@ -8,33 +8,33 @@ public class LevelTaskTests : GameTest
     public void J21_JunkDirtAndGrassCleaned()
     {
         var t = S.TaskPrefab("Clean");
-        T4.C<Level11aClean>("Counter", t).junk = 4;
-        T4.C<JunkPile>("Junk", t, null, 2);
-        T4.C<CleanTask>("Dirt", t, null, 3).dirt = true;
-        for (int i = 1; i <= 2; i++) T4.C<CleanTask>("Grass" + i, t, null, 5 + i).grass = true;
-        var mower = T4.C<LawnMowerTask>("LawnMower", t, "UseItem", 5);
+        Add<Level11aClean>("Counter", t).junk = 4;
+        Add<JunkPile>("Junk", t, 2);
+        Add<CleanTask>("Dirt", t, 3).dirt = true;
+        for (int i = 1; i <= 2; i++) Add<CleanTask>("Grass" + i, t, 5 + i).grass = true;
+        var mower = Add<LawnMowerTask>("LawnMower", t, 5, tag: "UseItem");
         mower.gameObject.AddComponent<AudioSource>();
-        mower.Leaves = T4.O("Leaves", mower.gameObject, null, false);
-        mower.Smoke = T4.O("Smoke", mower.gameObject, null, false);
-        T4.O("Air", T4.O("vacuum", t, "PickupItem", true, 1), null, false);
-        var s = Level(11, new[] { t }, new[] { "Clean up." }, x => T4.Objectives(x, 11, "Mow", "Mowing", "Vacuum", "Done"));
-        var p = T4.P;
+        mower.Leaves = O("Leaves", mower.gameObject, active: false);
+        mower.Smoke = O("Smoke", mower.gameObject, active: false);
+        O("Air", O("vacuum", t, 1, tag: "PickupItem"), active: false);
+        var s = Level(11, new[] { t }, new[] { "Clean up." }, x => SetObjectives(x, 11, "Mow", "Mowing", "Vacuum", "Done"));
+        var p = P;
 
         S.Touch(p, GameObject.Find("Dirt"));
-        Assert.Equal("clean this dirt patch", T4.Dialog(s));
+        Assert.Equal("clean this dirt patch", Dialog);
         S.Touch(p, GameObject.Find("Dirt"), false);
-        Assert.Null(T4.Dialog(s));
+        Assert.Null(Dialog);
         S.Touch(p, GameObject.Find("Junk"));
-        Assert.Equal("clean this dirt patch", T4.Dialog(s));
+        Assert.Equal("clean this dirt patch", Dialog);
         S.Touch(p, GameObject.Find("Junk"), false);
 
-        T4.Use(s, GameObject.Find("LawnMower"));
+        Use("LawnMower");
         mower = GameObject.Find("LawnMower").GetComponent<LawnMowerTask>();
         Assert.True(mower.Smoke.activeSelf);
         Assert.True(mower.GetComponent<AudioSource>().isPlaying);
         Engine.Run(1.1f);
         Assert.Equal(p.transform, mower.transform.parent);
-        Assert.Equal("Mowing", T4.Objective(s));
+        Assert.Equal("Mowing", Objective);
         for (int i = 1; i <= 2; i++)
         {
             S.Touch(mower.gameObject, GameObject.Find("Grass" + i));
@@ -49,8 +49,8 @@ public class LevelTaskTests : GameTest
         Assert.Null(mower.transform.parent);
         Assert.False(mower.Smoke.activeSelf);
 
-        T4.Pick(s, "vacuum");
-        Assert.Equal("Vacuum", T4.Objective(s));
+        PickUpOrDrop("vacuum");
+        Assert.Equal("Vacuum", Objective);
         var air = GameObject.Find("vacuum").transform.GetChild(0).gameObject;
         foreach (var name in new[] { "Junk", "Dirt" })
         {
@@ -62,86 +62,76 @@ public class LevelTaskTests : GameTest
             Assert.False(air.activeSelf);
         }
         Assert.False(s.completePanel.activeSelf);
-        Engine.Run(6.5f);
-        Assert.True(s.completePanel.activeSelf);
-        Assert.Empty(Engine.Exceptions);
+        AssertLevelCompletes(6.5f);
     }
 
     static GameObject Book()
     {
         var t = S.TaskPrefab("Book");
-        var m = T4.C<Level12aManager>("Manager", t);
-        m.Mom = T4.C<Animator>("MOM", t, "UseItem", 4);
+        var m = Add<Level12aManager>("Manager", t);
+        m.Mom = Add<Animator>("MOM", t, 4, tag: "UseItem");
         m.Mom.gameObject.AddComponent<BoxCollider>().enabled = false;
-        m.bookInHand = T4.O("BookInHand", m.Mom.gameObject);
-        var hide = T4.O("Hide", t, "dropPlace", true, -3);
-        m.book = T4.O("book", t, "PickupItem", false, 3);
+        m.bookInHand = O("BookInHand", m.Mom.gameObject);
+        var hide = O("Hide", t, -3, tag: "dropPlace");
+        m.book = O("book", t, 3, tag: "PickupItem", active: false);
         m.book.AddComponent<DropTask>().DropPosition = hide.transform;
         return t;
-    }
-
-    static void Until(System.Func<bool> f)
-    {
-        for (int i = 0; i < 1000 && !f(); i++) Engine.Step();
-        Assert.True(f());
     }
 
     [Fact]
     public void J22_MomsBookHiddenAndTvAntennaDropped()
     {
         var tv = S.TaskPrefab("Antenna");
-        var m = T4.C<Level12bManager>("Manager", tv);
-        m.TV = T4.O("TV", tv);
-        m.Dad = T4.C<Animator>("Dad", tv);
-        T4.O("DAD", m.Dad.gameObject, "UseItem");
-        m.Antenna = T4.C<Animator>("Antenna", tv, "UseItem", 2);
+        var m = Add<Level12bManager>("Manager", tv);
+        m.TV = O("TV", tv);
+        m.Dad = Add<Animator>("Dad", tv);
+        O("DAD", m.Dad.gameObject, tag: "UseItem");
+        m.Antenna = Add<Animator>("Antenna", tv, 2, tag: "UseItem");
         m.Antenna.enabled = false;
         m.Antenna.gameObject.AddComponent<BoxCollider>();
-        var s = Level(12, new[] { Book(), tv }, new[] { "Get Mom out.", "Get Dad out." }, x => T4.Objectives(x, 12, "Hide the book", "Get Dad", "Done"));
+        var s = Level(12, new[] { Book(), tv }, new[] { "Get Mom out.", "Get Dad out." }, x => SetObjectives(x, 12, "Hide the book", "Get Dad", "Done"));
         var a = GameObject.Find("Manager").GetComponent<Level12aManager>();
-        Until(() => a.book.activeInHierarchy);
+        RunUntil(() => a.book.activeInHierarchy);
         Assert.False(a.bookInHand.activeSelf);
-        T4.Pick(s, "book");
-        S.Touch(T4.P, GameObject.Find("Hide"));
-        T4.Pick(s, "book");
+        PickUpOrDrop("book");
+        S.Touch(P, GameObject.Find("Hide"));
+        PickUpOrDrop("book");
         Assert.Equal(GameObject.Find("Hide").transform, a.book.transform.parent);
         Assert.True(a.Mom.GetComponent<BoxCollider>().enabled);
-        T4.Use(s, a.Mom.gameObject);
-        Assert.Equal("Hey Mom, let's go out and play...", T4.Dialog(s));
+        Use(a.Mom.gameObject);
+        Assert.Equal("Hey Mom, let's go out and play...", Dialog);
         Engine.Run(2.1f);
-        Assert.Equal("Oh alright, Let's go... ", T4.Dialog(s));
+        Assert.Equal("Oh alright, Let's go... ", Dialog);
         Engine.Run(2f);
-        Assert.Null(T4.Dialog(s));
+        Assert.Null(Dialog);
         Engine.Run(5.1f);
         Assert.NotNull(GameObject.Find("Antenna(Clone)"));
-        Assert.Equal("Hide the book", T4.Objective(s));
+        Assert.Equal("Hide the book", Objective);
         Engine.Run(4f);
 
-        T4.Use(s, GameObject.Find("DAD"));
-        Assert.Equal("Hey Dad, let's go out and play...", T4.Dialog(s));
+        Use("DAD");
+        Assert.Equal("Hey Dad, let's go out and play...", Dialog);
         Engine.Run(2.1f);
-        Assert.Equal("Not now! Can't you see I'm watching TV. ", T4.Dialog(s));
-        Assert.False(T4.P.GetComponent<PlayerController>().isBusy);
-        T4.Use(s, GameObject.Find("Antenna"));
+        Assert.Equal("Not now! Can't you see I'm watching TV. ", Dialog);
+        Assert.False(P.GetComponent<PlayerController>().isBusy);
+        Use("Antenna");
         Assert.Null(GameObject.Find("TV"));
         Assert.True(GameObject.Find("Antenna").GetComponent<Animator>().enabled);
         Assert.False(GameObject.Find("Antenna").GetComponent<BoxCollider>().enabled);
-        Assert.Equal("Get Dad", T4.Objective(s));
+        Assert.Equal("Get Dad", Objective);
         Engine.Run(2.1f);
-        T4.Use(s, GameObject.Find("DAD"));
+        Use("DAD");
         Engine.Run(2.1f);
-        Assert.Equal("Alright, let's go...", T4.Dialog(s));
+        Assert.Equal("Alright, let's go...", Dialog);
         Assert.False(s.completePanel.activeSelf);
-        Engine.Run(8f);
-        Assert.True(s.completePanel.activeSelf);
-        Assert.Empty(Engine.Exceptions);
+        AssertLevelCompletes(8f);
 
         Engine.Reset();
         s = Level(12, new[] { Book() }, new[] { "Get Mom out." });
         a = GameObject.Find("Manager").GetComponent<Level12aManager>();
-        Until(() => a.book.activeInHierarchy && !S.Get<bool>(a, "isSleeping"));
-        T4.Pick(s, "book");
-        Assert.Equal("Hey, where are you taking my book? ", T4.Dialog(s));
+        RunUntil(() => a.book.activeInHierarchy && !S.Get<bool>(a, "isSleeping"));
+        PickUpOrDrop("book");
+        Assert.Equal("Hey, where are you taking my book? ", Dialog);
         Engine.Run(8.1f);
         Assert.True(s.failPanel.activeSelf);
         Assert.Empty(Engine.Exceptions);
@@ -151,46 +141,44 @@ public class LevelTaskTests : GameTest
     public void J23_Level13ItemsPickedUsedAndDroppedInOrder()
     {
         var t = S.TaskPrefab("Fix");
-        T4.C<Level13Manager>("Manager", t).steps = new[] { "Toolbox", "Tap", "Toolbox" };
-        var place = T4.O("Shelf", t, "dropPlace", true, 2);
-        T4.O("Toolbox", t, "PickupItem", true, 1).AddComponent<DropTask>().DropPosition = place.transform;
-        T4.O("Tap", t, "UseItem", true, 3);
+        Add<Level13Manager>("Manager", t).steps = new[] { "Toolbox", "Tap", "Toolbox" };
+        var place = O("Shelf", t, 2, tag: "dropPlace");
+        O("Toolbox", t, 1, tag: "PickupItem").AddComponent<DropTask>().DropPosition = place.transform;
+        O("Tap", t, 3, tag: "UseItem");
         var s = Level(13, new[] { t }, new[] { "Fix the tap." }, x => x.targets.targets = new[] { S.Obj("T1").transform, S.Obj("T2").transform });
         var arrow = s.arrow.GetComponent<DirectionalArrowController>();
-        T4.Use(s, GameObject.Find("Tap"));
-        S.Touch(T4.P, GameObject.Find("Tap"), false);
+        Use("Tap");
+        S.Touch(P, GameObject.Find("Tap"), false);
         Assert.Null(arrow.target);
-        T4.Pick(s, "Toolbox");
+        PickUpOrDrop("Toolbox");
         Assert.Equal("T1", arrow.target.name);
-        T4.Use(s, GameObject.Find("Tap"));
+        Use("Tap");
         Assert.Equal("T2", arrow.target.name);
         place = GameObject.Find("Shelf");
-        S.Touch(T4.P, place);
-        T4.Pick(s, "Toolbox");
+        S.Touch(P, place);
+        PickUpOrDrop("Toolbox");
         Assert.Equal(place.transform, GameObject.Find("Toolbox").transform.parent);
         Assert.False(s.completePanel.activeSelf);
-        Engine.Run(6.1f);
-        Assert.True(s.completePanel.activeSelf);
-        Assert.Empty(Engine.Exceptions);
+        AssertLevelCompletes(6.1f);
     }
 
-    static Level18Manager L18(GameObject t) { return T4.C<Level18Manager>("Manager", t); }
+    static Level18Manager L18(GameObject t) { return Add<Level18Manager>("Manager", t); }
 
     static void Bus(GameObject t, Level18Manager m, bool momInBus)
     {
-        var bus = T4.C<BusController>("Bus", t, null, 10);
+        var bus = Add<BusController>("Bus", t, 10);
         bus.gameObject.SetActive(false);
-        bus.stopPoint = T4.O("Stop", t).transform;
-        bus.wayPoints = new[] { bus.stopPoint, T4.O("Away", t, null, true, -30).transform };
+        bus.stopPoint = O("Stop", t).transform;
+        bus.wayPoints = new[] { bus.stopPoint, O("Away", t, -30).transform };
         m.bus = bus.gameObject;
-        m.NpcMom = T4.O("NpcMom", momInBus ? bus.gameObject : t, null, false);
+        m.NpcMom = O("NpcMom", momInBus ? bus.gameObject : t, active: false);
         m.NpcMom.transform.localPosition = new Vector3(0, 0, momInBus ? 0 : 4);
         m.NpcMom.AddComponent<Animator>();
         var walk = m.NpcMom.AddComponent<MoveAtPath>();
         walk.speed = 2;
-        walk.path = new[] { T4.O("Path", t, null, true, momInBus ? -2 : 0).transform };
-        m.lookatCam = T4.O("LookCam", t, null, false).AddComponent<UnityStandardAssets.Cameras.LookatTarget>();
-        m.HidePosition = T4.O("Hide", t, null, true, 50).transform;
+        walk.path = new[] { O("Path", t, momInBus ? -2 : 0).transform };
+        m.lookatCam = O("LookCam", t, active: false).AddComponent<UnityStandardAssets.Cameras.LookatTarget>();
+        m.HidePosition = O("Hide", t, 50).transform;
         m.isMomInBus = m.enableBusAtStart = m.showDialog = momInBus;
     }
 
@@ -205,12 +193,12 @@ public class LevelTaskTests : GameTest
         var car = S.Obj("Car", t);
         car.AddComponent<Rigidbody>().isKinematic = true;
         var c = car.AddComponent<CarController>();
-        c.COM = T4.O("COM", car).transform;
+        c.COM = O("COM", car).transform;
         c.maxMotorTorque = 100;
-        WheelInfo w = new WheelInfo { collider = T4.C<WheelCollider>("Wheel", car), mesh = T4.O("Mesh", car).transform };
+        WheelInfo w = new WheelInfo { collider = Add<WheelCollider>("Wheel", car), mesh = O("Mesh", car).transform };
         c.axleInfos = new System.Collections.Generic.List<AxleInfo> { new AxleInfo { leftWheel = w, rightWheel = w, motor = true } };
-        T4.O("RoadCone", t);
-        T4.O("RoadM_Stop", t);
+        O("RoadCone", t);
+        O("RoadM_Stop", t);
         return t;
     }
 
@@ -238,32 +226,32 @@ public class LevelTaskTests : GameTest
     {
         var police = S.TaskPrefab("Police");
         L18(police);
-        T4.O("Police", police, "UseItem", true, 2);
+        O("Police", police, 2, tag: "UseItem");
         var stop = S.TaskPrefab("BusStop");
         Bus(stop, L18(stop), false);
-        T4.O("SwitchCam", stop, null, true, 3);
+        O("SwitchCam", stop, 3);
         var office = S.TaskPrefab("Office");
         Bus(office, L18(office), true);
         var s = Level(18, new[] { police, stop, office, Drive() }, new[] { "Police.", "Bus.", "Office.", "Drive." }, x => x.refs.gameObject.AddComponent<MenuManager>());
-        T4.Use(s, GameObject.Find("Police"));
-        Until(() => GameObject.Find("BusStop(Clone)"));
+        Use("Police");
+        RunUntil(() => GameObject.Find("BusStop(Clone)"));
         Engine.Run(4f);
-        S.Touch(T4.P, GameObject.Find("SwitchCam"));
+        S.Touch(P, GameObject.Find("SwitchCam"));
         Assert.False(s.refs.gameObject.activeSelf);
-        Assert.False(T4.P.GetComponent<PlayerController>().enabled);
-        Assert.Equal(50f, T4.P.transform.position.x, 2);
+        Assert.False(P.GetComponent<PlayerController>().enabled);
+        Assert.Equal(50f, P.transform.position.x, 2);
         Assert.True(GameObject.Find("LookCam").activeSelf);
         var mom = GameObject.Find("NpcMom");
-        Until(() => mom.transform.parent.name == "Bus");
+        RunUntil(() => mom.transform.parent.name == "Bus");
         Engine.Run(1f);
         Assert.True(mom.transform.position.x < -1);
-        Until(() => GameObject.Find("Office(Clone)"));
-        Until(() => T4.Dialog(s) == "How can I get driving licence?");
+        RunUntil(() => GameObject.Find("Office(Clone)"));
+        RunUntil(() => Dialog == "How can I get driving licence?");
         Assert.Equal("Manager", GameObject.Find("NpcMom").transform.parent.name);
         Engine.Run(3.6f);
-        Assert.Equal("You need to prove your driving skills.", T4.Dialog(s));
+        Assert.Equal("You need to prove your driving skills.", Dialog);
         Engine.Run(3f);
-        Assert.Null(T4.Dialog(s));
+        Assert.Null(Dialog);
         Assert.True(Drive(s, false));
 
         Engine.Reset();

@@ -6,10 +6,6 @@ using Xunit;
 
 public abstract class T3Test : GameTest
 {
-    protected LevelScene S;
-    protected static GameObject P { get { return LevelScene.Player; } }
-    protected static GameObject O(string n, GameObject p = null, string tag = null, bool on = true) { return LevelScene.Obj(n, p, tag, on); }
-    protected static GameObject F(string n) { return GameObject.Find(n); }
     protected static void Run(float s) { Engine.Run(s); }
 
     /// <summary>A one-task level whose task prefab build fills, with numbered objectives.</summary>
@@ -17,10 +13,7 @@ public abstract class T3Test : GameTest
     {
         var t = LevelScene.TaskPrefab(name);
         build(t);
-        ETCInput.SetAxis("Horizontal", 0);
-        ETCInput.SetAxis("Vertical", 0);
-        ETCInput.SetButton("Up", false);
-        S = Level(level, new[] { t }, new[] { "Go" }, s =>
+        Level(level, new[] { t }, new[] { "Go" }, s =>
         {
             var l = new ObjectiveManager.LevelObjectives { objectives = Enumerable.Range(0, 30).Select(i => "" + i).ToArray() };
             s.objectives.levels = Enumerable.Repeat(l, level + 1).ToArray();
@@ -29,19 +22,15 @@ public abstract class T3Test : GameTest
         return F(name + "(Clone)");
     }
 
-    protected void Pick(GameObject item) { LevelScene.Touch(P, item); S.Press(S.refs.PickUp); }
-    protected void Use(GameObject o) { LevelScene.Touch(P, o); S.Press(S.refs.Use); }
     protected void Leave(GameObject o) { LevelScene.Touch(P, o, false); }
     protected static void Anim(string e, object v = null) { P.SendMessage(e, v); }
-    protected string Dialog { get { return S.tutorials.Dialog.transform.GetChild(0).gameObject.activeSelf ? S.tutorials.Dialog_Text.text : null; } }
-    protected int Objective { get { return int.Parse(S.objectives.objectiveText.text); } }
 
     /// <summary>The level's one task ended: complete or fail panel shown, no exception thrown.</summary>
     protected void Ended(bool won)
     {
         Run(9);
-        Assert.Equal(won, S.completePanel.activeSelf);
-        Assert.Equal(!won, S.failPanel.activeSelf);
+        Assert.Equal(won, scene.completePanel.activeSelf);
+        Assert.Equal(!won, scene.failPanel.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -79,17 +68,17 @@ public class MinigameTests : T3Test
             var m = t.AddComponent<Level3Manager>();
             m.TaskTime = 0.25f;
             m.texture = new Texture2D(1, 1);
-            m.snowfall = O("Snowfall", t, null, false);
+            m.snowfall = O("Snowfall", t, active: false);
             m.Decoration_hanging = O("Deco", t);
             m.shovelPickPosition = m.handTarget = m.hand_LTargetInPlayer = O("PickPos", t).transform;
             var tool = m.cleanTool = Tool(t, Cam(t, new Vector3(0, 20, 0), Quaternion.Euler(90, 0, 0)), CleanerTool.ToolType.shovel, Quaternion.Euler(90, 0, 0));
             tool.scraperSize = new Vector2(16, 16);
-            tool.getPixalAt = O("Tip", O("Shovel", t, "PickupItem")).transform;
+            tool.getPixalAt = O("Tip", O("Shovel", t, tag: "PickupItem")).transform;
             var pile = O("SnowPile", t);
             var cs = pile.AddComponent<CleanSnow>();
             cs.cleanerTool = tool;
             cs.snowEffect = O("Fx", pile).AddComponent<ParticleSystem>();
-            O("SnowArea", pile, "UseItem");
+            O("SnowArea", pile, tag: "UseItem");
         }, s =>
         {
             O("MainDoorOut");
@@ -112,29 +101,29 @@ public class MinigameTests : T3Test
     public void J12_ShovelStrokesClearTheSnowToWin()
     {
         Shovel();
-        Assert.Equal("00:15", S.refs.Timer_Text.text);
+        Assert.Equal("00:15", scene.refs.Timer_Text.text);
         Use(F("SnowArea"));
         Assert.Equal("Bring shovel from garage. ", Dialog);
         Run(3.1f);
         Assert.Null(Dialog);
         Leave(F("SnowArea"));
 
-        Pick(F("Shovel"));
+        PressPickUpAt(F("Shovel"));
         Run(0.5f);
         Assert.Equal(P.GetComponent<HandPosition>().RightHand, F("Shovel").transform.parent);
-        Assert.Equal("Snow Cleared", S.refs.BarText.text);
-        Assert.True(S.refs.DigitalClockSprite.activeSelf);
+        Assert.Equal("Snow Cleared", scene.refs.BarText.text);
+        Assert.True(scene.refs.DigitalClockSprite.activeSelf);
 
         float first = Stroke(-2, -2);
         Assert.InRange(first, 0.05f, 0.9f);
-        Assert.True(S.refs.Use.activeSelf);
+        Assert.True(scene.refs.Use.activeSelf);
         Assert.True(Stroke(2, -2) > first);
         Stroke(-2, 2);
         Assert.Equal(1f, Stroke(2, 2));
-        Assert.False(S.refs.Use.activeSelf);
+        Assert.False(scene.refs.Use.activeSelf);
         Ended(true);
         Run(15);
-        Assert.False(S.failPanel.activeSelf);
+        Assert.False(scene.failPanel.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -142,11 +131,11 @@ public class MinigameTests : T3Test
     public void J12_ShovelTimeRunsOutToLose()
     {
         Shovel();
-        Pick(F("Shovel"));
+        PressPickUpAt(F("Shovel"));
         Run(0.5f);
         Stroke(0, 0);
         Run(9.5f);
-        Assert.Equal("00:06", S.refs.Timer_Text.text);
+        Assert.Equal("00:06", scene.refs.Timer_Text.text);
         Run(6);
         Assert.True(F("Snowfall").activeSelf);
         Ended(false);
@@ -158,17 +147,17 @@ public class MinigameTests : T3Test
         {
             var m = t.AddComponent<Level7Manager>();
             t.AddComponent<LevelTargets>().targets = new Transform[0];
-            m.throwWaterGlow = O("Glow", t, null, false);
-            m.Door = O("GarageDoor", t, "UseItem", false);
-            m.WindowCleanCamera = O("WinCam", t, null, false);
-            m.CleanUI = O("CleanUI", t, null, false);
+            m.throwWaterGlow = O("Glow", t, active: false);
+            m.Door = O("GarageDoor", t, tag: "UseItem", active: false);
+            m.WindowCleanCamera = O("WinCam", t, active: false);
+            m.CleanUI = O("CleanUI", t, active: false);
             m.toolObjects = new[] { O("Scraper", m.CleanUI), O("Towel", m.CleanUI) };
             foreach (var g in m.toolObjects) g.AddComponent<RectTransform>();
             m.car = O("Car", t).transform;
             m.carMove = O("CarEnd", t).transform;
             m.carMove.position = new Vector3(0, 0, 5);
             m.JugHandPos = m.DropPosition = O("DropPos", t).transform;
-            m.EndDad = O("EndDad", t, null, false);
+            m.EndDad = O("EndDad", t, active: false);
             var tool = m.paintingScript = Tool(t, Cam(m.WindowCleanCamera, Vector3.zero, Quaternion.identity), CleanerTool.ToolType.Scraper, Quaternion.identity);
             tool.transform.position = new Vector3(0, 0, 10);
             tool.enabled = false;
@@ -176,13 +165,13 @@ public class MinigameTests : T3Test
             tool.brushRadious = 12;
             tool.scraperSize = new Vector2(6, 6);
             tool.timerText = O("Clock", m.CleanUI).AddComponent<Text>();
-            var b = O("Stove", t, "UseItem").AddComponent<BoilWater>();
+            var b = O("Stove", t, tag: "UseItem").AddComponent<BoilWater>();
             b.gameObject.AddComponent<BoxCollider>();
-            b.FireSmoke = O("Smoke", t, null, false);
-            b.WaterJug = O("Jug", t, "PickupItem", false);
-            O("WaterEffect", b.WaterJug, null, false);
-            b.window = O("Window", t, "dropPlace");
-            var u = O("WaterBottle", t, "UseItem");
+            b.FireSmoke = O("Smoke", t, active: false);
+            b.WaterJug = O("Jug", t, tag: "PickupItem", active: false);
+            O("WaterEffect", b.WaterJug, active: false);
+            b.window = O("Window", t, tag: "dropPlace");
+            var u = O("WaterBottle", t, tag: "UseItem");
             u.AddComponent<BoxCollider>();
             u.AddComponent<Animator>();
             u.AddComponent<UseBottle>();
@@ -214,7 +203,7 @@ public class MinigameTests : T3Test
         Assert.NotNull(F("CleanUI"));
         Assert.NotNull(F("WinCam"));
         Assert.Null(F("UI"));
-        Assert.False(S.mainCamera.enabled);
+        Assert.False(scene.mainCamera.enabled);
         m.OnSelectToolDown(0);
         Wipe(m, 4);
         Wipe(m, 12);
@@ -230,7 +219,7 @@ public class MinigameTests : T3Test
         Run(2.1f);
         Assert.Null(F("CleanUI"));
         Assert.NotNull(F("UI"));
-        Assert.True(S.mainCamera.enabled);
+        Assert.True(scene.mainCamera.enabled);
         Use(F("GarageDoor"));
         Ended(true);
     }
@@ -262,31 +251,30 @@ public class MinigameTests : T3Test
         Leave(F("Stove"));
         Use(F("WaterBottle"));
         Run(4.6f);
-        Assert.Equal(1, Objective);
+        Assert.Equal(1, ObjectiveNumber);
         Leave(F("WaterBottle"));
         Use(F("Stove"));
-        Assert.Equal(2, Objective);
+        Assert.Equal(2, ObjectiveNumber);
         Assert.NotNull(F("Smoke"));
         Run(5.2f);
-        Assert.InRange(int.Parse(S.refs.DigitalTimer.text.Substring(3)), 8, 10);
+        Assert.InRange(int.Parse(scene.refs.DigitalTimer.text.Substring(3)), 8, 10);
         Run(11.5f);
-        Assert.Equal("00:30", S.refs.DigitalTimer.text);
+        Assert.Equal("00:30", scene.refs.DigitalTimer.text);
         Assert.Null(F("Smoke"));
         Assert.NotNull(F("Glow"));
-        Assert.False(S.refs.DigitalClockSprite.activeSelf);
-        Assert.Equal(3, Objective);
+        Assert.False(scene.refs.DigitalClockSprite.activeSelf);
+        Assert.Equal(3, ObjectiveNumber);
 
-        Pick(F("Jug"));
+        PressPickUpAt(F("Jug"));
         Run(1.6f);
         Assert.Equal(P.GetComponent<HandPosition>().RightHand, F("Jug").transform.parent);
-        LevelScene.Touch(P, F("Window"));
-        S.Press(S.refs.PickUp);
+        PressPickUpAt(F("Window"));
         Anim("WaterThrow");
         Assert.NotNull(F("WaterEffect"));
         Anim("WaterThrow");
         Run(0.1f);
         Assert.Null(F("Jug"));
-        Assert.Equal(5, Objective);
+        Assert.Equal(5, ObjectiveNumber);
         Use(F("GarageDoor"));
         Assert.Equal("Clean snow from screen first... ", Dialog);
         Leave(F("GarageDoor"));

@@ -10,16 +10,16 @@ public class StoryTests : ChoreTest
     public void J35_HomeworkGamesOpenAfterTheChatAndEndTheTask()
     {
         var puzzle = S.TaskPrefab("Puzzle");
-        Box(Add<PuzzleGameTask>("Monica", puzzle, "UseItem").gameObject);
+        Box(Add<PuzzleGameTask>("Monica", puzzle, tag: "UseItem").gameObject);
         var solar = S.TaskPrefab("Solar");
-        Box(Add<SolarSystemTask>("Chandler", solar, "UseItem").gameObject);
+        Box(Add<SolarSystemTask>("Chandler", solar, tag: "UseItem").gameObject);
         Play(20, new[] { puzzle, solar }, new[] { "Help" }, x => { x.refs.PauseButton.tag = "PauseButton"; x.refs.PauseButton.SetActive(true); });
 
         Use("Monica");
         Engine.Run(0.1f);
         Assert.Equal("Mom can you please help me solve this puzzle?", Dialog);
         Assert.False(F("Monica").GetComponent<BoxCollider>().enabled);
-        Assert.False(Shown(s.refs.PauseButton));
+        Assert.False(Shown(scene.refs.PauseButton));
         Engine.Run(4f);
         Assert.Equal("No Problem Monica. Let's solve it together.", Dialog);
         Assert.Null(F("PuzzleGame(Clone)"));
@@ -32,7 +32,7 @@ public class StoryTests : ChoreTest
         Assert.Equal("Thanks Mom!", Dialog);
         Engine.Run(12f);
         Assert.NotNull(F("Solar(Clone)"));
-        Assert.True(Shown(s.refs.PauseButton));
+        Assert.True(Shown(scene.refs.PauseButton));
 
         Use("Chandler");
         Engine.Run(0.1f);
@@ -43,7 +43,7 @@ public class StoryTests : ChoreTest
         F("Chandler").GetComponent<SolarSystemTask>().EndGame();
         Engine.Run(0.1f);
         Assert.Equal("Here you go Chandler.", Dialog);
-        Done();
+        AssertLevelCompletes(12f);
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class StoryTests : ChoreTest
             ui.DoneButton = done.gameObject;
             done.onClick.AddListener(ui.DoneSelection);
         });
-        var cam = s.mainCamera.GetComponent<SmoothFollow>();
+        var cam = scene.mainCamera.GetComponent<SmoothFollow>();
         Assert.Equal("CamPosition", cam.target.name);
         Assert.Equal(5f, F("Girl").transform.position.z, 2);
         Assert.False(F("Girl").GetComponent<Animator>().GetBool("ToWalking"));
@@ -89,7 +89,7 @@ public class StoryTests : ChoreTest
         Assert.Equal(5f, F("Girl").transform.position.x, 1);
         done.Press();
         Assert.Equal("Clothes", Objective);
-        Done();
+        AssertLevelCompletes(12f);
         Assert.Null(F("ClothesUI"));
     }
 
@@ -136,18 +136,18 @@ public class StoryTests : ChoreTest
         Engine.Run(5.5f);
         Assert.True(splash.splash_screen.color.a <= 0f);
 
-        Hand("storyBook", false);
+        PickUpOrDrop("storyBook", false);
         Assert.True(F("readstory").GetComponent<BoxCollider>().enabled);
         Assert.Equal("Read", Objective);
         Use("readstory");
         Assert.Equal(new Vector3(0.06f, 0.178f, -0.19f), F("MOM(Clone)").transform.localPosition);
         Engine.Step();
         Assert.Null(F("sick_bedtime(Clone)"));
-        Assert.Equal("Face", s.mainCamera.GetComponent<SmoothFollow>().target.name);
+        Assert.Equal("Face", scene.mainCamera.GetComponent<SmoothFollow>().target.name);
         Assert.Null(F("UI"));
         Engine.Run(4.2f);
         Assert.NotNull(F("first_aid/Kit"));
-        Done();
+        AssertLevelCompletes(12f);
     }
 
     [Fact]

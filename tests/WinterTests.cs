@@ -5,8 +5,6 @@ using Xunit;
 
 public class WinterTests : T3Test
 {
-    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
     [Fact]
     public void J15_SnowmanGrownThenDecorated()
     {
@@ -21,10 +19,10 @@ public class WinterTests : T3Test
             m.snowmanPos = O("SnowmanPos", t);
             m.snowmanPos.AddComponent<BoxCollider>();
             m.snowPos = O("SnowPos", t);
-            m.snow1 = O("Snow1", t, null, false);
-            m.snow2 = O("Snow2", t, null, false);
+            m.snow1 = O("Snow1", t, active: false);
+            m.snow2 = O("Snow2", t, active: false);
             m.correct = O("Correct", t).AddComponent<ParticleSystem>();
-            m.minigame = O("Decorate", t, null, false);
+            m.minigame = O("Decorate", t, active: false);
             m.minigame.transform.position = new Vector3(3, 0, 0);
             var cam = Cam(t, Vector3.zero, Quaternion.identity);
             m.UIItems = new[] { "Hat", "Nose" }.Select((n, i) =>
@@ -32,31 +30,31 @@ public class WinterTests : T3Test
                 var d = O(n, m.minigame).AddComponent<TouchDragListener>();
                 d.transform.localPosition = new Vector3(i, -1, 5);
                 d.snowCam = cam;
-                d.target = O(n + "On", t, null, false).transform;
+                d.target = O(n + "On", t, active: false).transform;
                 d.target.position = new Vector3(-2 + i, 2, 5);
                 d.max = 0.5f;
                 return d;
             }).ToArray();
-            O("SnowHeap", t, "UseItem");
+            O("SnowHeap", t, tag: "UseItem");
         }, s => O("CameraFollow"));
         var follow = Find<SmoothFollow>();
         Use(F("SnowHeap"));
-        Assert.Equal(1, Objective);
-        Assert.True(S.refs.OkButton.activeSelf);
-        Assert.False(S.refs.Use.activeSelf);
+        Assert.Equal(1, ObjectiveNumber);
+        Assert.True(scene.refs.OkButton.activeSelf);
+        Assert.False(scene.refs.Use.activeSelf);
         Assert.Equal(F("SnowCamPos").transform, follow.target);
         Assert.Equal(new Vector3(1, 0, 1), P.transform.position);
         Run(1.1f);
-        for (int i = 0; i < 5; i++) S.Press(S.refs.Use);
+        for (int i = 0; i < 5; i++) scene.Press(scene.refs.Use);
         var body = F("Snowball(Clone)");
         Assert.Equal(2f, body.transform.localScale.x, 3);
-        S.Press(S.refs.OkButton);
+        scene.Press(scene.refs.OkButton);
         Assert.Equal(F("SnowmanPos").transform, body.transform.parent);
-        for (int i = 0; i < 3; i++) S.Press(S.refs.Use);
-        S.Press(S.refs.OkButton);
-        Assert.Equal(2, Objective);
+        for (int i = 0; i < 3; i++) scene.Press(scene.refs.Use);
+        scene.Press(scene.refs.OkButton);
+        Assert.Equal(2, ObjectiveNumber);
         Assert.Equal(F("CameraFollow").transform, follow.target);
-        Assert.False(S.refs.OkButton.activeSelf);
+        Assert.False(scene.refs.OkButton.activeSelf);
         Run(0.6f);
         Assert.Null(F("Snowball(Clone)"));
         Assert.NotNull(F("Snow1"));
@@ -93,7 +91,7 @@ public class WinterTests : T3Test
             ball.AddComponent<Rigidbody>();
             ball.AddComponent<SphereCollider>().enabled = false;
             ball.AddComponent<MeshRenderer>();
-            ball.AddComponent<SnowballScript>().particle = O("Puff", ball, null, false);
+            ball.AddComponent<SnowballScript>().particle = O("Puff", ball, active: false);
             var sp = O("SnowPlayer", t);
             sp.AddComponent<BoxCollider>();
             var ps = sp.AddComponent<PlayerSnowBall>();
@@ -123,10 +121,10 @@ public class WinterTests : T3Test
         }, s =>
         {
             O("FillBarFlies").AddComponent<Image>();
-            O("Count", null, "SnowballCount").AddComponent<Text>();
+            O("Count", null, tag: "SnowballCount").AddComponent<Text>();
             s.refs.walkButton.AddComponent<ETCButton>();
             s.refs.JoyStick.AddComponent<ETCJoystick>();
-            s.playerPrefab.GetComponent<InteractionManager>().SnowballPointer = O("Pointer", s.playerPrefab, null, false);
+            s.playerPrefab.GetComponent<InteractionManager>().SnowballPointer = O("Pointer", s.playerPrefab, active: false);
         });
         LevelScene.Touch(P, F("FightStart"));
     }
@@ -153,11 +151,11 @@ public class WinterTests : T3Test
     public void J16_SnowballFightWonByHittingEveryBoyTwice()
     {
         Fight();
-        Assert.True(S.refs.DuckButton.activeSelf);
-        Assert.True(S.refs.ThrowBallButton.activeSelf);
-        Assert.False(S.refs.walkButton.activeSelf);
+        Assert.True(scene.refs.DuckButton.activeSelf);
+        Assert.True(scene.refs.ThrowBallButton.activeSelf);
+        Assert.False(scene.refs.walkButton.activeSelf);
         Assert.NotNull(F("Pointer"));
-        Assert.Equal(1, Objective);
+        Assert.Equal(1, ObjectiveNumber);
         Assert.Equal("15", F("Count").GetComponent<Text>().text);
         Input.SetAxis("Horizontal", 1);
         Run(2);
@@ -206,13 +204,13 @@ public class WinterTests : T3Test
             t.AddComponent<LevelTargets>().targets = new Transform[0];
             m.items = new[] { "Bulb", "Food", "Drinks" }.Select((n, i) =>
             {
-                var g = O(n, t, "PickupItem");
+                var g = O(n, t, tag: "PickupItem");
                 g.AddComponent<BoxCollider>();
                 g.transform.position = new Vector3(i, 0, 3);
-                O(n + "glow", g, null, false);
+                O(n + "glow", g, active: false);
                 return g;
             }).ToArray();
-            var ns = Enumerable.Range(1, 3).Select(i => O("Neighbour" + i, t, "UseItem").AddComponent<NeighbourTasks>()).ToArray();
+            var ns = Enumerable.Range(1, 3).Select(i => O("Neighbour" + i, t, tag: "UseItem").AddComponent<NeighbourTasks>()).ToArray();
             foreach (var n in ns) n.neighbours = ns;
             m.neighbours = ns.Select(n => n.gameObject).ToArray();
         });
@@ -227,7 +225,7 @@ public class WinterTests : T3Test
         Leave(n);
         var item = F(right ? asked : new[] { "Bulb", "Food", "Drinks" }.First(x => x != asked));
         var start = item.transform.position;
-        Pick(item);
+        PressPickUpAt(item);
         Anim("PickInHand");
         Assert.True(P.GetComponent<HandPosition>().Grabed);
         Use(n);
@@ -271,14 +269,14 @@ public class WinterTests : T3Test
         {
             t.AddComponent<LevelTargets>().targets = new Transform[0];
             var c = t.AddComponent<Level8Controller_New>();
-            c.item = O("Drinks", t, "PickupItem", false);
-            O("Neighbour", t, "UseItem");
+            c.item = O("Drinks", t, tag: "PickupItem", active: false);
+            O("Neighbour", t, tag: "UseItem");
         }, null, "Level8_NeighboursTask_a");
         Use(F("Neighbour"));
         Assert.Equal("Sir can you please get me some Drinks", Dialog);
-        Assert.Equal(1, Objective);
+        Assert.Equal(1, ObjectiveNumber);
         Leave(F("Neighbour"));
-        Pick(F("Drinks"));
+        PressPickUpAt(F("Drinks"));
         Anim("PickInHand");
         Use(F("Neighbour"));
         Assert.Equal("Thanks a lot Sir...", Dialog);
@@ -293,10 +291,10 @@ public class WinterTests : T3Test
         Task(9, t =>
         {
             var m = t.AddComponent<Level9Manager>();
-            var tv = O("TV", t, "UseItem");
+            var tv = O("TV", t, tag: "UseItem");
             tv.AddComponent<BoxCollider>();
             var on = tv.AddComponent<TVTurnOn>();
-            on.TVImage = O("TVImage", t, null, false);
+            on.TVImage = O("TVImage", t, active: false);
             var npc = new[] { "Dad", "Boy", "Girl" }.Select((n, i) =>
             {
                 var g = O(n, t);
@@ -310,17 +308,17 @@ public class WinterTests : T3Test
             on.Dad = npc[0];
             on.Boy = npc[1];
             on.Girl = npc[2];
-            m.GiftDropPos = Enumerable.Range(0, 3).Select(i => O("GiftPlace" + i, t, "dropPlace", false)).ToArray();
+            m.GiftDropPos = Enumerable.Range(0, 3).Select(i => O("GiftPlace" + i, t, tag: "dropPlace", active: false)).ToArray();
             m.Gifts = Enumerable.Range(1, 3).Select(i =>
             {
-                var g = O("Gift_" + i, t, "PickupItem");
+                var g = O("Gift_" + i, t, tag: "PickupItem");
                 g.AddComponent<BoxCollider>().enabled = false;
                 g.AddComponent<DropTask>().DropPosition = m.GiftDropPos[i - 1].transform;
                 return g;
             }).ToArray();
         });
         Use(F("TV"));
-        Assert.Equal(1, Objective);
+        Assert.Equal(1, ObjectiveNumber);
         Assert.NotNull(F("TVImage"));
         Assert.False(F("TV").GetComponent<BoxCollider>().enabled);
         Run(1.3f);
@@ -329,24 +327,23 @@ public class WinterTests : T3Test
         Run(2);
         Assert.True(F("Girl").GetComponent<Animator>().IsTriggerSet("sit"));
         Assert.Equal(F("GirlSeat").transform.position, F("Girl").transform.position);
-        Assert.Equal(2, Objective);
+        Assert.Equal(2, ObjectiveNumber);
         for (int i = 1; i <= 3; i++)
         {
             var g = F("Gift_" + i);
             Assert.True(g.GetComponent<BoxCollider>().enabled);
-            Pick(g);
+            PressPickUpAt(g);
             Anim("PickInHand");
             Anim("SetPosition", "x");
             Assert.True(P.GetComponent<Animator>().GetBool("holdBag"));
             Run(1.1f);
             var place = F("GiftPlace" + (i - 1));
-            LevelScene.Touch(P, place);
-            S.Press(S.refs.PickUp);
+            PressPickUpAt(place);
             Anim("PickInHand");
             Anim("SetPosition", "x");
             Assert.Equal(place.transform, g.transform.parent);
         }
-        Assert.Equal(8, Objective);
+        Assert.Equal(8, ObjectiveNumber);
         Ended(true);
     }
 
@@ -356,12 +353,12 @@ public class WinterTests : T3Test
         var task = Task(11, t =>
         {
             var m = t.AddComponent<Level11bManager>();
-            m.targets = Enumerable.Range(0, 5).Select(i => { var g = O("Spot" + i, t, "dropPlace"); O("Mark" + i, g, null, false); return g; }).ToArray();
+            m.targets = Enumerable.Range(0, 5).Select(i => { var g = O("Spot" + i, t, tag: "dropPlace"); O("Mark" + i, g, active: false); return g; }).ToArray();
             m.items = Enumerable.Range(0, 5).Select(i =>
             {
-                var g = O((i % 2 == 0 ? "Ball" : "Gift") + i, t, i == 0 ? "PickupItem" : null);
+                var g = O((i % 2 == 0 ? "Ball" : "Gift") + i, t, tag: i == 0 ? "PickupItem" : null);
                 g.AddComponent<BoxCollider>();
-                O("Hint" + i, g, null, i == 0);
+                O("Hint" + i, g, active: i == 0);
                 g.AddComponent<DropTask>().DropPosition = m.targets[i].transform;
                 return g;
             }).ToArray();
@@ -374,17 +371,16 @@ public class WinterTests : T3Test
             var g = m.items[i];
             Assert.Equal("PickupItem", g.tag);
             Assert.NotNull(F("Hint" + i));
-            Pick(g);
+            PressPickUpAt(g);
             Anim("PickInHand");
             Assert.NotNull(F("Mark" + i));
-            LevelScene.Touch(P, m.targets[i]);
-            S.Press(S.refs.PickUp);
+            PressPickUpAt(m.targets[i]);
             Anim("PickInHand");
             Assert.Null(F("Mark" + i));
             Assert.Equal(m.targets[i].transform, g.transform.parent);
             Assert.Equal(Vector3.zero, g.transform.localPosition);
         }
-        Assert.Equal(10, Objective);
+        Assert.Equal(10, ObjectiveNumber);
         Ended(true);
     }
 }

@@ -4,17 +4,6 @@ using Xunit;
 
 public class WorldTests : GameTest
 {
-    static GameObject P { get { return LevelScene.Player; } }
-
-    static GameObject Walker(string name, Vector3 at, string tag = null, GameObject parent = null)
-    {
-        var g = LevelScene.Obj(name, parent, tag);
-        g.transform.position = at;
-        g.AddComponent<NavMeshAgent>();
-        g.AddComponent<Animator>();
-        return g;
-    }
-
     static DoorOpener Door(string name, string mesh, Vector3 open, DoorOpener.DoorOpenCondition when, DoorOpener.DoorOpenType type, string tag = null)
     {
         var o = LevelScene.Obj(name, null, tag);
@@ -48,7 +37,7 @@ public class WorldTests : GameTest
             garage.transform.Find("Open").rotation = Quaternion.Euler(0, 90, 0);
             slider = LevelScene.Obj("SlidingDoor", null, "OpenItem");
             slider.AddComponent<OpenBehaviour>().slide = new Vector3(0, 0, 1);
-            Walker("Girl", Vector3.zero).AddComponent<NPCFollow>();
+            Walker("Girl").AddComponent<NPCFollow>();
         });
         var door = GameObject.Find("FrontDoor").transform;
         LevelScene.Touch(LevelScene.Obj("Ball"), front.gameObject);
@@ -89,37 +78,37 @@ public class WorldTests : GameTest
     {
         GameObject deer = null, cat = null, ant = null, guide = null, son = null, boy = null, kid = null, dad = null, seat = null;
         var task = LevelScene.TaskPrefab("Walk");
-        Walker("Kid", new Vector3(-5, 0, 0), null, task).AddComponent<SchoolBusNpc>();
+        Walker("Kid", task, -5).AddComponent<SchoolBusNpc>();
         var s = Level(4, new[] { task }, new[] { "Look around." }, x =>
         {
-            deer = Walker("Deer", new Vector3(-10, 0, 0), "NPC");
+            deer = Walker("Deer", null, -10, 0, "NPC");
             var points = LevelScene.Obj("DeerPoints");
             LevelScene.Obj("P", points).transform.position = new Vector3(-10, 0, 20);
             var a = deer.AddComponent<AnimalBehaviour>();
             a.Walking = true;
             a.PointsArray = points.transform;
-            var gp = Walker("Grandpa", Vector3.zero);
+            var gp = Walker("Grandpa");
             gp.AddComponent<AnimalBehaviour>().isSitting = true;
             gp.AddComponent<LookBehaviour>();
             LevelScene.Obj("Garden", null, "dropPlace");
-            cat = Walker("Cat", new Vector3(20, 0, 0), "PickupItem");
+            cat = Walker("Cat", null, 20, 0, "PickupItem");
             var w = cat.AddComponent<WanderingAI>();
             w.enableNavmesh = true;
             w.wanderRadius = 4;
-            ant = Walker("Ant", Vector3.zero);
+            ant = Walker("Ant");
             var ai = ant.AddComponent<AntAI>();
             ai.startPoint = LevelScene.Obj("AntStart").transform;
             (ai.endPoint = LevelScene.Obj("AntEnd").transform).position = new Vector3(0, 0, 2);
-            guide = Walker("Guide", new Vector3(30, 0, 0));
+            guide = Walker("Guide", null, 30);
             guide.AddComponent<AudioSource>();
             guide.AddComponent<NpcWalk>().Positions = new[] { new Vector3(30, 0, 3), new Vector3(33, 0, 3) }
                 .Select(v => { var t = LevelScene.Obj("W").transform; t.position = v; return t; }).ToArray();
-            son = Walker("Son", new Vector3(0, 0, -6));
+            son = Walker("Son", null, 0, -6);
             son.AddComponent<BookFind>().Target = LevelScene.Obj("Father").transform;
-            boy = Walker("Boy", new Vector3(0, 0, -40));
+            boy = Walker("Boy", null, 0, -40);
             boy.AddComponent<BoyFire>().Target = son.GetComponent<BookFind>().Target;
             LevelScene.Obj("BusStop", null, "BusStop").AddComponent<BusStopTask>();
-            dad = Walker("Dad", new Vector3(5, 0, 0));
+            dad = Walker("Dad", null, 5);
             seat = LevelScene.Obj("Seat");
             seat.transform.position = new Vector3(5, 0, 4);
             seat.transform.eulerAngles = new Vector3(0, 180, 0);
@@ -180,11 +169,11 @@ public class WorldTests : GameTest
         var d0 = catNav.destination;
         Engine.Run(3f);
         Assert.NotEqual(d0, catNav.destination);
-        InteractionTests.Act(s, cat);
+        PickUpOrDrop(cat);
         Assert.False(catNav.enabled || cat.GetComponent<WanderingAI>().enabled);
         Assert.Equal(P.GetComponent<HandPosition>().RightHand, cat.transform.parent);
         d0 = cat.transform.position;
-        InteractionTests.Act(s, GameObject.Find("Garden"));
+        PickUpOrDrop("Garden");
         Assert.Null(cat.transform.parent);
         Assert.True(catNav.enabled && cat.GetComponent<WanderingAI>().enabled);
         Engine.Run(1f);
@@ -202,7 +191,7 @@ public class WorldTests : GameTest
         ArrowsController arrows = null;
         ArrowDirection carArrow = null;
         Transform[] spots = null;
-        var s = LevelScene.Build(2, new[] { task }, new[] { "Feed the dog." }, x =>
+        var s = BuildLevel(2, new[] { task }, new[] { "Feed the dog." }, x =>
         {
             spots = new[] { new Vector3(10, 0, 0), new Vector3(0, 0, -10) }.Select(v => { var t = LevelScene.Obj("Spot").transform; t.position = v; return t; }).ToArray();
             x.targets.targets = spots;
@@ -224,14 +213,13 @@ public class WorldTests : GameTest
         var dir = s.arrow.GetComponent<DirectionalArrowController>();
         Assert.Null(dir.target);
 
-        InteractionTests.Act(s, GameObject.Find("DogFood"));
+        PickUpOrDrop("DogFood");
         Assert.Equal(new[] { false, true, false }, arrows.Arrows.Select(a => a.activeSelf));
         Assert.Equal(spots[0], dir.target);
         Assert.True(new Vector3(1, 0, 0) == s.arrow.transform.forward);
         foreach (var use in new[] { "Cup", "Bowl" })
         {
-            LevelScene.Touch(P, GameObject.Find(use));
-            s.Press(s.refs.Use);
+            Use(use);
             Engine.Step();
         }
         Assert.Equal(spots[1], dir.target);
