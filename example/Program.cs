@@ -17,10 +17,11 @@ public static class Program
 
         foreach (var item in new[] { "Teddy", "FootBall" })
         {
-            Engine.Run(3f);
+            Engine.Run(4f);
+            Console.WriteLine("Task: " + scene.quest.currentTask.name);
             Console.WriteLine("Mission text: " + GameObject.Find("MissionDiscription(Clone)/LevelText").GetComponent<UnityEngine.UI.Text>().text);
             Console.WriteLine("Objective: " + scene.objectives.objectiveText.text);
-            Engine.Run(6f);
+            Engine.Run(5f);
             var player = LevelScene.Player;
             var target = GameObject.Find(item);
             LevelScene.Touch(player, target);
@@ -29,6 +30,7 @@ public static class Program
             player.SendMessage("PickInHand");
             Engine.Run(1.5f);
             Console.WriteLine(item + " in hand: " + (target.transform.parent == player.GetComponent<HandPosition>().RightHand));
+            Console.WriteLine("Task completed; objective now: " + scene.objectives.objectiveText.text);
         }
         Engine.Run(5f);
         Console.WriteLine("Objective: " + scene.objectives.objectiveText.text);

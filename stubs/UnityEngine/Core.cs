@@ -31,7 +31,6 @@ namespace UnityEngine
         public string name { get { return GetName(); } set { SetName(value); } }
         internal virtual string GetName() { return objectName; }
         internal virtual void SetName(string value) { objectName = value; }
-        public int GetInstanceID() { return id; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -53,7 +52,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -61,7 +59,6 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate(original, position, rotation, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
@@ -98,10 +95,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] types) : this(name, true)
-        {
-            foreach (var t in types) AddComponent(t);
-        }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -132,18 +125,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return Subtree(includeInactive).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Subtree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray(); }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T c && c != null) return c;
-            return default(T);
-        }
         internal IEnumerable<GameObject> Subtree(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) yield break;
@@ -185,10 +169,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Subtree(false).ToList()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         public static GameObject Find(string name)
         {
@@ -220,14 +200,10 @@ namespace UnityEngine
         internal override void SetName(string value) { go.name = value; }
         public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null) { go.BroadcastMessage(methodName, value); }
         /// <summary>The engine's own per-frame work for a built-in component (an agent walking, say), after Update.</summary>
         internal virtual void EngineUpdate() { }
     }
@@ -256,10 +232,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, repeat = -1 }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == this && i.method == methodName); }
-        public bool IsInvoking() { return Engine.invokes.Any(i => i.target == this); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -279,9 +252,6 @@ namespace UnityEngine
             var m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
             return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in routines.Where(c => c.stack.Contains(routine)).ToList()) c.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (var c in routines.Where(c => c.method == methodName).ToList()) c.Stop(); }
         public void StopAllCoroutines() { foreach (var c in routines.ToList()) c.Stop(); }
 
         public static void print(object message) { Debug.Log(message); }
@@ -292,36 +262,10 @@ namespace UnityEngine
     public class AnimationCurve { }
 
     public class YieldInstruction { }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 
     /// <summary>A load or other background operation; a coroutine that yields it waits for isDone.</summary>
@@ -336,9 +280,8 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal float resumeTime, resumeRealtime;
+        internal float resumeTime;
         internal object waitingOn;
         internal int resumeFrame;
         internal bool done;
@@ -351,7 +294,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            if (Time.frameCount < resumeFrame || Time.time + 1e-4f < resumeTime || Time.realtimeSinceStartup + 1e-4f < resumeRealtime) return false;
+            if (Time.frameCount < resumeFrame || Time.time + 1e-4f < resumeTime) return false;
             if (waitingOn is Coroutine c) return c.done;
             if (waitingOn is AsyncOperation op) return op.isDone;
             return true;
@@ -361,7 +304,6 @@ namespace UnityEngine
         {
             waitingOn = null;
             resumeTime = 0f;
-            resumeRealtime = 0f;
             while (!done)
             {
                 var top = stack.Peek();
@@ -377,7 +319,6 @@ namespace UnityEngine
                 var y = top.Current;
                 resumeFrame = Time.frameCount + 1;
                 if (y is WaitForSeconds w) resumeTime = Time.time + w.seconds;
-                else if (y is WaitForSecondsRealtime r) resumeRealtime = Time.realtimeSinceStartup + r.seconds;
                 else if (y is IEnumerator e) { stack.Push(e); continue; }
                 else if (y is Coroutine || y is AsyncOperation) waitingOn = y;
                 return;
@@ -387,8 +328,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time, unscaledTime, realtimeSinceStartup, timeSinceLevelLoad;
-        public static float fixedDeltaTime = 0.02f;
+        public static float deltaTime, time;
         public static float timeScale = 1f;
         public static int frameCount;
     }
@@ -447,7 +387,7 @@ namespace UnityEngine
                 pendingDestroy.Clear();
                 Exceptions.Clear();
                 Time.timeScale = 1f;
-                Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0f;
+                Time.time = 0f;
                 Time.frameCount = 0;
             }
         }
@@ -464,12 +404,8 @@ namespace UnityEngine
         public static void Step(float dt = 0.05f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.unscaledTime += dt;
-            Time.realtimeSinceStartup += dt;
             Time.time += Time.deltaTime;
-            Time.timeSinceLevelLoad += Time.deltaTime;
 
             var live = Behaviours();
             foreach (var mb in live)

@@ -3,7 +3,6 @@
 // Cameras do the real perspective maths of Unity's conversions; textures keep real pixels.
 using System;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -15,7 +14,7 @@ namespace UnityEngine
     /// <summary>A perspective camera looking along its transform's forward (+Z), filling the screen.</summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
@@ -61,7 +60,6 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
     }
 
     public struct Plane
@@ -86,8 +84,6 @@ namespace UnityEngine
         public int height { get; internal set; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     /// <summary>Pixels kept as 8-bit RGBA, row by row from the bottom; coordinates outside repeat (the default wrap mode).</summary>
     public class Texture2D : Texture
     {
@@ -100,12 +96,10 @@ namespace UnityEngine
             // A new texture in Unity 5 starts grey and half-transparent-looking: (205, 205, 205, 205).
             pixels = Enumerable.Repeat(new Color32(205, 205, 205, 205), width * height).ToArray();
         }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         int Index(int x, int y) { return ((y % height + height) % height) * width + (x % width + width) % width; }
 
         public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
-        public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
         public Color[] GetPixels() { return GetPixels(0, 0, width, height, 0); }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight, int miplevel = 0)
         {
@@ -204,14 +198,12 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class TextAsset : Object
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 }

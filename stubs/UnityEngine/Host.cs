@@ -93,13 +93,7 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }
@@ -107,12 +101,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     /// <summary>
     /// Scene loads as Unity does them: LoadScene takes effect at the end of the frame; LoadSceneAsync
     /// fills its progress by 0.3 a frame up to 0.9, and, once allowSceneActivation holds, loads the
@@ -124,13 +112,9 @@ namespace UnityEngine.SceneManagement
         /// <summary>The scene names in build order, for the build indices.</summary>
         public static List<string> scenesInBuild = new List<string>();
         public static Action<string> onSceneLoad;
-        static Scene active = new Scene { name = "", buildIndex = -1 };
         static readonly List<KeyValuePair<AsyncOperation, string>> loads = new List<KeyValuePair<AsyncOperation, string>>();
 
-        public static Scene GetActiveScene() { return active; }
-
         public static void LoadScene(string sceneName) { Queue(sceneName).progress = 0.9f; }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(scenesInBuild[sceneBuildIndex]); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Queue(sceneName); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Queue(scenesInBuild[sceneBuildIndex]); }
 
@@ -151,8 +135,6 @@ namespace UnityEngine.SceneManagement
                 if (op.progress < 0.9f || !op.allowSceneActivation) continue;
                 loads.Remove(load);
                 Engine.Reset(false);
-                active = new Scene { name = load.Value, buildIndex = scenesInBuild.IndexOf(load.Value) };
-                Time.timeSinceLevelLoad = 0f;
                 if (onSceneLoad != null) Engine.Load(() => onSceneLoad(load.Value));
                 op.progress = 1f;
                 op.isDone = true;

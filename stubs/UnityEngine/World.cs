@@ -51,7 +51,7 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
     }
     public class BoxCollider : Collider
     {
@@ -60,7 +60,6 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f;
     }
 
     /// <summary>Moves its object over flat ground at y = 0; grounded when standing on it.</summary>
@@ -94,7 +93,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -126,9 +124,7 @@ namespace UnityEngine
                             far = Mathf.Min(far, t2);
                         }
                         if (axis < 0 || near > far || found && near >= hitInfo.distance) continue;
-                        var n = Vector3.zero;
-                        n[axis] = -Mathf.Sign(d[axis]);
-                        hitInfo = new RaycastHit { point = ray.GetPoint(near), normal = t.TransformDirection(n), distance = near, collider = box };
+                        hitInfo = new RaycastHit { distance = near, collider = box };
                         found = true;
                     }
             return found;
@@ -169,13 +165,10 @@ namespace UnityEngine
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { Set("IKPositionWeight/" + goal, value); }
         public float GetIKPositionWeight(AvatarIKGoal goal) { return Get<float>("IKPositionWeight/" + goal); }
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { Set("IKRotationWeight/" + goal, value); }
-        public float GetIKRotationWeight(AvatarIKGoal goal) { return Get<float>("IKRotationWeight/" + goal); }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { Set("IKPosition/" + goal, goalPosition); }
         public Vector3 GetIKPosition(AvatarIKGoal goal) { return Get<Vector3>("IKPosition/" + goal); }
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { Set("IKRotation/" + goal, goalRotation); }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { return Get<Quaternion>("IKRotation/" + goal); }
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) { Set("IKHintPositionWeight/" + hint, value); }
-        public float GetIKHintPositionWeight(AvatarIKHint hint) { return Get<float>("IKHintPositionWeight/" + hint); }
         public void SetIKHintPosition(AvatarIKHint hint, Vector3 hintPosition) { Set("IKHintPosition/" + hint, hintPosition); }
         public Vector3 GetIKHintPosition(AvatarIKHint hint) { return Get<Vector3>("IKHintPosition/" + hint); }
         public void SetLookAtWeight(float weight) { Set("LookAtWeight", weight); }
@@ -190,17 +183,15 @@ namespace UnityEngine
     {
         public Color startColor = Color.white;
         public bool isPlaying;
-        public bool isStopped { get { return !isPlaying; } }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
 
     public class AudioClip : Object
     {
-        public float length;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+            return new AudioClip { name = name };
         }
     }
 
