@@ -412,8 +412,7 @@ namespace UnityEngine
                 if (!mb.started && Runs(mb))
                 {
                     mb.started = true;
-                    var r = Invoke(mb, "Start", null);
-                    if (r is IEnumerator e) mb.StartCoroutine(e);
+                    Call(mb, "Start", null);
                 }
             if (Time.deltaTime > 0f) foreach (var mb in Behaviours()) if (mb.started && Runs(mb)) Call(mb, "FixedUpdate", null);
             foreach (var mb in Behaviours()) if (mb.started && Runs(mb)) Call(mb, "Update", null);
@@ -542,11 +541,14 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
-        static object Invoke(MonoBehaviour mb, string name, object value)
+        static MethodInfo Message(MonoBehaviour mb, string name, object value)
         {
-            var m = (value != null ? FindMethod(mb.GetType(), name, 1) : null) ?? FindMethod(mb.GetType(), name, 0)
+            return (value != null ? FindMethod(mb.GetType(), name, 1) : null) ?? FindMethod(mb.GetType(), name, 0)
                 ?? (value == null ? FindMethod(mb.GetType(), name, 1) : null);
-            if (m == null) return null;
+        }
+
+        static object Invoke(MonoBehaviour mb, MethodInfo m, object value)
+        {
             try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value }); }
             catch (TargetInvocationException e) { Report(e.InnerException); return null; }
         }
@@ -554,10 +556,9 @@ namespace UnityEngine
         /// <summary>Calls a message method by name, as the engine does; false when the object has none.</summary>
         internal static bool Call(MonoBehaviour mb, string name, object value)
         {
-            var m = (value != null ? FindMethod(mb.GetType(), name, 1) : null) ?? FindMethod(mb.GetType(), name, 0)
-                ?? (value == null ? FindMethod(mb.GetType(), name, 1) : null);
+            var m = Message(mb, name, value);
             if (m == null) return false;
-            var r = Invoke(mb, name, value);
+            var r = Invoke(mb, m, value);
             if (r is IEnumerator e && !mb.destroyed) mb.StartCoroutine(e);
             return true;
         }
