@@ -88,8 +88,9 @@ public class LevelScene
             Obj("EventSystem").AddComponent<EventSystem>();
             var managers = Obj("GameManager");
             var gm = managers.AddComponent<GameManager>();
-            s.completePanel = gm.levelCompletePanel = Obj("LevelComplete", managers, null, false);
-            s.failPanel = gm.levelFailPanel = Obj("LevelFail", managers, null, false);
+            // The panels stand outside the GameManager, so they outlive it when it goes as a duplicate of the kept one.
+            s.completePanel = gm.levelCompletePanel = Obj("LevelComplete", null, null, false);
+            s.failPanel = gm.levelFailPanel = Obj("LevelFail", null, null, false);
 
             var camera = Obj("Main Camera", null, "MainCamera");
             s.mainCamera = camera.AddComponent<Camera>();

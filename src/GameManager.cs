@@ -51,6 +51,19 @@ public class GameManager : SingeltonBase<GameManager>
         }
     }
 
+    /// <summary>
+    /// A level scene's own GameManager is destroyed as a duplicate of the kept one: it hands its
+    /// result panels to the kept one as it goes, so the panels shown are the loaded level's.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (Instance != this)
+        {
+            Instance.levelCompletePanel = levelCompletePanel;
+            Instance.levelFailPanel = levelFailPanel;
+        }
+    }
+
     public void LevelComplete()
     {
         levelCompletePanel.SetActive(true);

@@ -133,7 +133,10 @@ public class QuestSystem : MonoBehaviour
         {
             onInitializeDone();
         }
-        OnStart();
+        if (!callTask)
+        {
+            OnStart();
+        }
     }
 
     /// <summary>

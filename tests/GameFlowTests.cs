@@ -15,13 +15,15 @@ public class GameFlowTests : GameTest
     static readonly List<string> loaded = new List<string>();
     static LoadingController loading;
 
-    static void Scenes()
+    /// <summary>The build's scenes: the loading screen, and the level that game builds when "Game" loads.</summary>
+    static void Scenes(System.Action game = null)
     {
         loaded.Clear();
         SceneManager.scenesInBuild = new List<string> { "Splash", "MainMenu", "Game" };
         SceneManager.onSceneLoad = n =>
         {
             loaded.Add(n);
+            if (n == "Game" && game != null) game();
             if (n != GameManager.LoadingScene) return;
             loading = LevelScene.Obj("Loading").AddComponent<LoadingController>();
             loading.DiscriptionTxt = LevelScene.Obj("Briefing").AddComponent<Text>();
@@ -49,14 +51,19 @@ public class GameFlowTests : GameTest
     {
         var first = Task("FindTeddy", "Teddy");
         LevelScene.Obj("CamPosition2", first).transform.localPosition = new Vector3(5, 2, 0);
-        var scene = LevelScene.Build(4, new[] { first, Task("FindBall") }, new[] { "Find it.", "Second." }, s =>
+        var tasks = new[] { first, Task("FindBall") };
+        LevelScene scene = null;
+        var intro = CutScene(0, () => scene = LevelScene.Build(0, tasks, new[] { "Find it.", "Second." }, s =>
         {
             (s.refs.players[0] = LevelScene.PlayerPrefab()).name = "Dad";
             s.refs.playerPositions = new[] { s.refs.playerPositions[0], LevelScene.Obj("Door").transform };
             s.refs.playerPositions[1].position = new Vector3(2, 0, 3);
-            s.quest.AllLevels[4].current_player = PlayerTypes.Dad;
-            s.quest.AllLevels[4].startPositionIndex = 1;
-        });
+            s.quest.AllLevels[0].current_player = PlayerTypes.Dad;
+            s.quest.AllLevels[0].startPositionIndex = 1;
+        }));
+        intro.SkipBtn.Press();
+        RunUntil(() => scene != null, 1f);
+        Assert.Equal(new[] { "LoadingScreen", "Game" }, loaded);
         Engine.Run(1f);
         Assert.Equal("Find it.", GameObject.Find("MissionDiscription(Clone)/LevelText").GetComponent<Text>().text);
         Assert.Equal(new Vector3(2, 0, 3), GameObject.Find("Dad(Clone)").transform.position);
@@ -80,13 +87,15 @@ public class GameFlowTests : GameTest
         Assert.Null(GameObject.Find("FindTeddy(Clone)"));
         Assert.NotNull(GameObject.Find("FindBall(Clone)"));
         Assert.Equal("Second.", GameObject.Find("MissionDiscription(Clone)/LevelText").GetComponent<Text>().text);
+        Assert.Single(Object.FindObjectsOfType<MissionTypeWriterController>());
+        Assert.Equal(2, SingeltonBase<GAManager>.Instance.designEvents.FindAll(e => e == "GamePlay:LevelStart:1").Count);
 
         scene.quest.TaskComplete();
         Engine.Run(4.5f);
         Assert.True(scene.completePanel.activeSelf);
         Assert.True(scene.levelComplete.activeSelf);
-        Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevel"));
-        Assert.Contains("GamePlay:LevelComplete:5", SingeltonBase<GAManager>.Instance.designEvents);
+        Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Contains("GamePlay:LevelComplete:1", SingeltonBase<GAManager>.Instance.designEvents);
         Assert.Equal("LEVELCOMPLETIONSOUND", SingeltonBase<SoundManager>.Instance.gamePlayEffectsSource.clip.name);
         Assert.Empty(Engine.Exceptions);
     }
@@ -146,10 +155,10 @@ public class GameFlowTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    static CutSceneManager CutScene(int level)
+    static CutSceneManager CutScene(int level, System.Action game = null)
     {
         Constants.selectedLevel = level;
-        Scenes();
+        Scenes(game);
         CutSceneManager c = null;
         Engine.Load(() =>
         {
