@@ -175,6 +175,10 @@ public class DoorOpener : MonoBehaviour {
             if (!isOpen) {
                 if (other.GetComponent<PlayerController>() || other.GetComponent<NPCFollow>()) {
                     if (doorMesh.opener != null) {
+                        doorMesh.opener.Close();
+                        doorMesh.opener.isOpen = false;
+                        doorMesh.isDoorOpen = false;
+                        doorMesh.opener = null;
                     }
                 }
             }

@@ -199,10 +199,6 @@ public class HandPosition : MonoBehaviour
 					FindObjectOfType<CleanSnow> ().StartCleaning ();
 				}
 			}
-			else if ((GetComponent<InteractionManager> ().ToPickUp.gameObject.name.Contains ("Socks") && !Grabed) || (GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("Teddy")))
-			{
-				animator.SetTrigger ("pickSocks");
-			}
 			else if (GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("Sponge") && Grabed)
             {
 				animator.SetTrigger("pickitem");

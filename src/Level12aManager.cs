@@ -23,6 +23,7 @@ public class Level12aManager : MonoBehaviour
     }
     void TargetAssign()
     {
+        GameObject.FindObjectOfType<DirectionalArrowController>().target = book.transform;
     }
     void AwakeMom()
     {

@@ -28,6 +28,7 @@ public class Level8Controller_New : MonoBehaviour {
 	}
 	
 	void TargetAssign(){
+		GetComponent<LevelTargets>().AssignTarget();
 	}
 
 	void DeleteSnow(){

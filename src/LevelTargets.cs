@@ -43,6 +43,7 @@ public class LevelTargets : MonoBehaviour
         if (FindObjectOfType<DirectionalArrowController>() &&
             !FindObjectOfType<DirectionalArrowController>().target)
         {
+            AssignTarget();
         }
     }
 

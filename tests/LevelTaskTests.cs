@@ -92,6 +92,7 @@ public class LevelTaskTests : GameTest
         var s = Level(12, new[] { Book(), tv }, new[] { "Get Mom out.", "Get Dad out." }, x => SetObjectives(x, 12, "Hide the book", "Get Dad", "Done"));
         var a = GameObject.Find("Manager").GetComponent<Level12aManager>();
         RunUntil(() => a.book.activeInHierarchy);
+        Assert.Equal(a.book.transform, s.arrow.GetComponent<DirectionalArrowController>().target);
         Assert.False(a.bookInHand.activeSelf);
         PickUpOrDrop("book");
         S.Touch(P, GameObject.Find("Hide"));

@@ -263,25 +263,25 @@ public class WinterTests : T3Test
     }
 
     [Fact]
-    public void J17_NeighbourAsksForDrinksThenThanks()
+    public void J17_NeighbourAsksForFoodThenThanks()
     {
         Task(8, t =>
         {
-            t.AddComponent<LevelTargets>().targets = new Transform[0];
             var c = t.AddComponent<Level8Controller_New>();
-            c.item = O("Drinks", t, tag: "PickupItem", active: false);
-            O("Neighbour", t, tag: "UseItem");
-        }, null, "Level8_NeighboursTask_a");
+            c.item = O("Food", t, tag: "PickupItem", active: false);
+            t.AddComponent<LevelTargets>().targets = new[] { O("Neighbour", t, tag: "UseItem").transform };
+        }, s => s.arrow.transform.SetParent(s.playerPrefab.transform, false), "Level8_NeighboursTask_b");
+        Assert.Equal(F("Neighbour").transform, Find<DirectionalArrowController>().target);
         Use(F("Neighbour"));
-        Assert.Equal("Sir can you please get me some Drinks", Dialog);
+        Assert.Equal("Sir can you please get me some Food", Dialog);
         Assert.Equal(1, ObjectiveNumber);
         Leave(F("Neighbour"));
-        PressPickUpAt(F("Drinks"));
+        PressPickUpAt(F("Food"));
         Anim("PickInHand");
         Use(F("Neighbour"));
         Assert.Equal("Thanks a lot Sir...", Dialog);
         Run(0.1f);
-        Assert.Null(F("Drinks"));
+        Assert.Null(F("Food"));
         Ended(true);
     }
 

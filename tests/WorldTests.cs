@@ -56,9 +56,13 @@ public class WorldTests : GameTest
         Engine.Run(1f);
         Assert.Equal(new Vector3(-2, 0, 5), door.position);
         Assert.False(front.isOpen);
-        back.Close();
+        LevelScene.Touch(P, front.gameObject, false);
         Engine.Run(0.6f);
         Assert.Equal(new Vector3(0, 0, 5), door.position);
+        Assert.False(back.isOpen);
+        LevelScene.Touch(P, front.gameObject);
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(2, 0, 5), door.position);
 
         s.Press(s.refs.Use);
         Assert.False(s.refs.Use.activeSelf);
@@ -185,17 +189,17 @@ public class WorldTests : GameTest
     public void J11_GuidanceArrowsFollowTheSteps()
     {
         var task = LevelScene.TaskPrefab("Feed");
-        LevelScene.Obj("DogFood", task, "PickupItem");
+        LevelScene.Obj("Teddy", task, "PickupItem");
         LevelScene.Obj("Bowl", task, "UseItem");
         LevelScene.Obj("Cup", task, "UseItem");
         ArrowsController arrows = null;
         ArrowDirection carArrow = null;
         Transform[] spots = null;
-        var s = BuildLevel(2, new[] { task }, new[] { "Feed the dog." }, x =>
+        var s = BuildLevel(0, new[] { task }, new[] { "Feed the dog." }, x =>
         {
             spots = new[] { new Vector3(10, 0, 0), new Vector3(0, 0, -10) }.Select(v => { var t = LevelScene.Obj("Spot").transform; t.position = v; return t; }).ToArray();
             x.targets.targets = spots;
-            LevelScene.Obj("Steps").AddComponent<Level13Manager>().steps = new[] { "DogFood", "Bowl", "Dish" };
+            LevelScene.Obj("Steps").AddComponent<Level13Manager>().steps = new[] { "Teddy", "Bowl", "Dish" };
             arrows = LevelScene.Obj("Arrows").AddComponent<ArrowsController>();
             arrows.Arrows = new[] { true, false, false }.Select(a => LevelScene.Obj("Arrow", null, null, a)).ToArray();
             var car = LevelScene.Obj("CarArrow");
@@ -213,7 +217,7 @@ public class WorldTests : GameTest
         var dir = s.arrow.GetComponent<DirectionalArrowController>();
         Assert.Null(dir.target);
 
-        PickUpOrDrop("DogFood");
+        PickUpOrDrop("Teddy");
         Assert.Equal(new[] { false, true, false }, arrows.Arrows.Select(a => a.activeSelf));
         Assert.Equal(spots[0], dir.target);
         Assert.True(new Vector3(1, 0, 0) == s.arrow.transform.forward);
@@ -233,5 +237,17 @@ public class WorldTests : GameTest
         Engine.Step();
         Assert.True(new Vector3(0, 0, -1) == carArrow.transform.forward);
         Assert.Empty(Engine.Exceptions);
+
+        // With nothing but LevelTargets, the arrow the player brings is handed the first target.
+        Engine.Reset();
+        BuildLevel(4, new[] { LevelScene.TaskPrefab("Walk") }, new[] { "Go." }, x =>
+        {
+            x.arrow.transform.SetParent(x.playerPrefab.transform, false);
+            x.targets.targets = new[] { O("Gate", null, 0, -10).transform };
+        });
+        Engine.Run(1.2f);
+        dir = Find<DirectionalArrowController>();
+        Assert.Equal(F("Gate").transform, dir.target);
+        Assert.True(new Vector3(0, 0, -1) == dir.transform.forward);
     }
 }
