@@ -205,11 +205,23 @@ public class LevelScene
     /// <summary>The spawned player of the running level.</summary>
     public static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 
-    /// <summary>Delivers a trigger entering (or leaving) between the player and another object, to both, as the engine does.</summary>
+    /// <summary>
+    /// Delivers a trigger entering (or leaving) between two objects, to both, as the engine does:
+    /// nothing when either object is inactive or has only disabled colliders. An object with no
+    /// collider is given one.
+    /// </summary>
     public static void Touch(GameObject a, GameObject b, bool enter = true)
     {
         var name = enter ? "OnTriggerEnter" : "OnTriggerExit";
-        a.SendMessage(name, b.GetComponent<Collider>() ?? b.AddComponent<BoxCollider>(), SendMessageOptions.DontRequireReceiver);
-        b.SendMessage(name, a.GetComponent<Collider>() ?? a.AddComponent<BoxCollider>(), SendMessageOptions.DontRequireReceiver);
+        Collider ca = LiveCollider(a), cb = LiveCollider(b);
+        if (ca == null || cb == null || !a.activeInHierarchy || !b.activeInHierarchy) return;
+        a.SendMessage(name, cb, SendMessageOptions.DontRequireReceiver);
+        b.SendMessage(name, ca, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static Collider LiveCollider(GameObject g)
+    {
+        var all = g.GetComponents<Collider>();
+        return all.Length == 0 ? g.AddComponent<BoxCollider>() : all.FirstOrDefault(c => c.enabled);
     }
 }

@@ -37,6 +37,7 @@ public class HazardTests : GameTest
         var mf = m.MovingFire.gameObject.AddComponent<MovingFireCollision>();
         mf.fire = m;
         mf.fireParticle = mf.gameObject.AddComponent<ParticleSystem>();
+        O("sprayPoint", mf.gameObject);
         m.SprayPoint = O("Point", moving, tag: "SprayPoint").AddComponent<BoxCollider>();
         m.SprayPoint.enabled = false;
         m.mortein = spray;
@@ -74,7 +75,8 @@ public class HazardTests : GameTest
         Assert.Equal("Spreading Fire", s.refs.BarText.text);
 
         PickUpOrDrop("Spray");
-        Use("Point");
+        Use("sprayPoint");
+        Assert.True(GameObject.Find("Spray").GetComponent<ParticleSystem>().isPlaying);
         var flame = GameObject.Find("Flame");
         Hit(flame, 25);
         Assert.Equal(0.5f, Bar().fillAmount, 3);
@@ -85,6 +87,7 @@ public class HazardTests : GameTest
         Assert.Equal("Put out the big fire", Objective);
         var big = GameObject.Find("BigFire");
         Assert.True(big.GetComponent<Level10Manager>().SprayPoint.enabled);
+        Use("Point");
         Hit(big, 150);
         Assert.False(big.GetComponent<ParticleSystem>().isPlaying);
         Engine.Run(6.5f);

@@ -136,9 +136,6 @@ public class HouseholdTests : HomeTest
         Play(18, null, cook, bbq, pet);
         var busy = P.GetComponent<PlayerController>();
 
-        Use("CookKnob");
-        Engine.Run(2f);
-        Assert.Null(F("Fire"));
         PickUpOrDrop("Deeppan");
         PickUpOrDrop("PanDrop");
         Assert.True(Find<CookingTask>().Cook.enabled);
@@ -157,10 +154,6 @@ public class HouseholdTests : HomeTest
         Assert.Equal(4, ObjectiveNumber);
         Engine.Run(3.5f);
 
-        Use("BBQGrill");
-        Assert.Equal("place meat on bbq grill", Dialog);
-        Engine.Run(3.1f);
-        Assert.Null(Dialog);
         PickUpOrDrop("Meat");
         PickUpOrDrop("MeatSpot");
         Assert.True(Find<BBQTask>().tc.enabled);

@@ -84,12 +84,15 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
         /// <summary>
-        /// Stand-in for a tap by the host: like Unity, an inactive or non-interactable button does
-        /// nothing; else the button becomes EventSystem.current's selected object and onClick runs.
+        /// Stand-in for a tap by the host: an inactive or non-interactable button, or one under a
+        /// non-interactable CanvasGroup, does nothing; else the button becomes EventSystem.current's
+        /// selected object and onClick runs.
         /// </summary>
         public void Press()
         {
             if (!isActiveAndEnabled || !interactable) return;
+            for (var t = transform; t != null; t = t.parent)
+                if (t.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.interactable)) return;
             if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
             onClick.Invoke();
         }
