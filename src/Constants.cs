@@ -14,35 +14,11 @@ public static class Constants
     public static int newLevelOrder;
 
     /// <summary>
-    /// One story line a level; the intro cut-scene types the first.
+    /// The story line the intro cut-scene types.
     /// </summary>
     public static string[] StoryLine =
     {
-        "A cold winter morning, and the family's day is just beginning.",
-        "It is a school day, and the children must not miss the bus.",
-        "Snow fell all night, and the dog is hungry.",
-        "The baby will not stop crying.",
-        "The children want to play in the snow.",
-        "Fresh snow is perfect for a snowman.",
-        "The car is frozen and Dad is late for work.",
-        "The neighbours need a helping hand.",
-        "The holidays are here and the gifts are waiting.",
-        "Something is burning in the kitchen!",
-        "The garden is full of junk, and the friends are waiting for their gifts.",
-        "Mom and Dad are too busy to play.",
-        "The house needs a few things set right.",
-        "Bugs and ants have moved into the house.",
-        "A pipe is leaking under the sink.",
-        "The family is hungry, and so are the pets.",
-        "The car, the clothes and the carpet are all dirty.",
-        "Dad wants a driving licence.",
-        "Breakfast is the first meal of the day.",
-        "The fridge is empty.",
-        "Homework time for the children.",
-        "A rainy day at home is a day for music and paint.",
-        "The pets want attention.",
-        "Someone is sick today.",
-        "Guests are coming for dinner."
+        "A cold winter morning, and the family's day is just beginning."
     };
 
     /// <summary>

@@ -36,9 +36,6 @@ public class Level7Manager : MonoBehaviour {
 	void OnDisable(){
 		CleanerTool.onStartCleaning -= OnStartCleaning;
 		CleanerTool.onTaskComplete -= PaintingScript_onTaskComplete;
-		// These repeat the two removals above; removing an absent handler changes nothing.
-		CleanerTool.onStartCleaning -= OnStartCleaning;
-		CleanerTool.onTaskComplete -= PaintingScript_onTaskComplete;
 		BoilWater.OnDropped -= StartWindowCleaning;
 	}
 	void DisableGarageDoorOpener(){

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,14 +12,6 @@ public abstract class ChoreTest : GameTest
         d.DropPosition = at;
         Box(d.gameObject);
         return d;
-    }
-    protected void Play(int level, GameObject[] tasks, string[] objectives, Action<LevelScene> extra = null)
-    {
-        Level(level, tasks, new string[tasks.Length].Select((t, i) => "T" + i).ToArray(), x =>
-        {
-            SetObjectives(x, level, objectives);
-            if (extra != null) extra(x);
-        });
     }
     protected bool Shown(GameObject button) { return button.activeSelf; }
 }

@@ -32,16 +32,21 @@ public class GameFlowTests : GameTest
         };
     }
 
-    static List<float> Load(int scene)
+    /// <summary>Loads the scene behind the loading screen, whose bar shows the load's progress each frame.</summary>
+    static void Load(int scene)
     {
-        var fills = new List<float>();
         loaded.Clear();
-        SingeltonBase<GameManager>.Instance.LoadLoadingScreen(scene);
+        var gm = SingeltonBase<GameManager>.Instance;
+        gm.LoadLoadingScreen(scene);
         Engine.Step();
         var bar = loading.fillamount;
-        while (loaded.Count < 2 && fills.Count < 9) { Engine.Step(); fills.Add(bar.fillAmount); }
+        for (int i = 0; loaded.Count < 2 && i < 9; i++)
+        {
+            float progress = gm.operation.progress;
+            Engine.Step();
+            Assert.Equal(progress, bar.fillAmount);
+        }
         Engine.Step();
-        return fills;
     }
 
     static float Alpha(LevelScene s) { return s.refs.GetComponent<CanvasGroup>().alpha; }
@@ -136,7 +141,7 @@ public class GameFlowTests : GameTest
         Variables.musicType = false;
         var gm = SingeltonBase<GameManager>.Instance;
         var music = SingeltonBase<SoundManager>.Instance.musicSource;
-        Assert.Equal(new[] { 0.3f, 0.6f }, Load(2));
+        Load(2);
         Assert.Equal(new[] { "LoadingScreen", "Game" }, loaded);
         Assert.Equal(Constants.MissionBriefing[5], loading.DiscriptionTxt.text);
         Assert.Equal("MENUSOUND", music.clip.name);

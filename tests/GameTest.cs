@@ -39,6 +39,22 @@ public abstract class GameTest : IDisposable
         return built;
     }
 
+    /// <summary>
+    /// Plays the level of these task prefabs past its intro: the task names are the mission texts,
+    /// the objectives are the texts given or else "0", "1", ..., and the player carries the points
+    /// its followers (the girl, the dog) walk to.
+    /// </summary>
+    protected void Play(int level, GameObject[] tasks, string[] objectives = null, Action<LevelScene> extra = null)
+    {
+        Level(level, tasks, tasks.Select(t => t.name).ToArray(), x =>
+        {
+            SetObjectives(x, level, objectives ?? Enumerable.Range(0, 40).Select(i => "" + i).ToArray());
+            LevelScene.Obj("GirlFollowPoint", x.playerPrefab);
+            LevelScene.Obj("DogFollowPoint", x.playerPrefab);
+            if (extra != null) extra(x);
+        });
+    }
+
     /// <summary>Gives level number `level` of the built scene its objective texts, in the order they are reached.</summary>
     protected static void SetObjectives(LevelScene built, int level, params string[] texts)
     {

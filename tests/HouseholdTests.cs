@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,18 +7,6 @@ using static LevelScene;
 public abstract class HomeTest : GameTest
 {
     protected static SoundManager Snd { get { return SingeltonBase<SoundManager>.Instance; } }
-
-    /// <summary>Objectives "0", "1", ... so the text counts the steps; follow points on the player.</summary>
-    protected void Play(int level, Action<LevelScene> extra, params GameObject[] tasks)
-    {
-        Level(level, tasks, tasks.Select(t => t.name).ToArray(), x =>
-        {
-            SetObjectives(x, level, Enumerable.Range(0, 40).Select(i => "" + i).ToArray());
-            Obj("GirlFollowPoint", x.playerPrefab);
-            Obj("DogFollowPoint", x.playerPrefab);
-            if (extra != null) extra(x);
-        });
-    }
 }
 
 public class HouseholdTests : HomeTest
@@ -50,7 +37,7 @@ public class HouseholdTests : HomeTest
         }
         foreach (var n in new[] { "OldTool", "CorrectTool", "CorrectPipe" })
             O(n, t, 1, 0, "PickupItem").AddComponent<DropTask>().DropPosition = sink.transform;
-        Play(14, null, t);
+        Play(14, new[] { t });
         fix = Find<FixPipe>();
         Assert.True(Snd.loopedSource.isPlaying);
 
@@ -133,7 +120,7 @@ public class HouseholdTests : HomeTest
             bowls[i].drop1 = bowls[(i + 1) % 3];
             bowls[i].drop2 = bowls[(i + 2) % 3];
         }
-        Play(18, null, cook, bbq, pet);
+        Play(18, new[] { cook, bbq, pet });
         var busy = P.GetComponent<PlayerController>();
 
         PickUpOrDrop("Deeppan");
@@ -240,7 +227,7 @@ public class HouseholdTests : HomeTest
         O("SideGlow", mf2.Table, 0, 0, null, false).transform.SetAsFirstSibling();
         foreach (var n in new[] { "sugarBowl", "saltBowl", "chcoco_powderBowl" })
             O(n, des, 1, 0, n == "sugarBowl" ? "PickupItem" : "Untagged").AddComponent<DropTask>().DropPosition = mf2.transform.Find("PanSpot");
-        Play(24, null, soup, des);
+        Play(24, new[] { soup, des });
 
         Use("WaterBottle");
         Assert.True(P.GetComponent<PlayerController>().isBusy);
@@ -317,7 +304,7 @@ public class HouseholdTests : HomeTest
         set.AddComponent<AudioSource>();
         set.AddComponent<TvTask>().TvImage = O("Screen", set, 0, 0, null, false);
         Add<WatchTask>("Sofa", tv, -3, 0, "UseItem").finalposition = O("Seat", tv, -3, 1).transform;
-        Play(16, null, car, laundry, stain, tv);
+        Play(16, new[] { car, laundry, stain, tv });
         var pc = P.GetComponent<PlayerController>();
 
         Use("Car");
@@ -420,7 +407,7 @@ public class HouseholdTests : HomeTest
         sb.counter = O("Counter", store, -3);
         sb.counter.AddComponent<BoxCollider>().enabled = false;
         sb.counter.AddComponent<GroceryCounter>().doorway = door;
-        Play(19, null, ask, home, store);
+        Play(19, new[] { ask, home, store });
 
         P.transform.position = new Vector3(4.5f, 0, 0);
         Engine.Step();
@@ -519,7 +506,7 @@ public class HouseholdTests : HomeTest
         O("BusDoor", sb.gameObject).AddComponent<BusStartTrigger>();
         Walker("Girl", board, 186, 0).AddComponent<NPCFollow>();
         O("LevelEndTrigger", board, 200, 3);
-        Play(1, null, am, board);
+        Play(1, new[] { am, board });
 
         PickUpOrDrop("SchoolBag");
         Assert.Equal(1, Find<ArrowsController>().current);
@@ -575,7 +562,7 @@ public class HouseholdTests : HomeTest
         var bowl = O("Bowl", t, -1);
         bowl.AddComponent<BoxCollider>();
         O("glow", bowl, 0, 0, null, false);
-        Play(20, null, t);
+        Play(20, new[] { t });
 
         Use("studyingGIRL");
         Assert.Equal("Mom! Please give me my English Book and School Bag", Dialog);

@@ -8,17 +8,12 @@ public abstract class T3Test : GameTest
 {
     protected static void Run(float s) { Engine.Run(s); }
 
-    /// <summary>A one-task level whose task prefab build fills, with numbered objectives.</summary>
+    /// <summary>Plays a one-task level whose task prefab build fills; returns the spawned task.</summary>
     protected GameObject Task(int level, Action<GameObject> build, Action<LevelScene> extra = null, string name = "Task")
     {
         var t = LevelScene.TaskPrefab(name);
         build(t);
-        Level(level, new[] { t }, new[] { "Go" }, s =>
-        {
-            var l = new ObjectiveManager.LevelObjectives { objectives = Enumerable.Range(0, 30).Select(i => "" + i).ToArray() };
-            s.objectives.levels = Enumerable.Repeat(l, level + 1).ToArray();
-            if (extra != null) extra(s);
-        });
+        Play(level, new[] { t }, null, extra);
         return F(name + "(Clone)");
     }
 
@@ -34,14 +29,16 @@ public abstract class T3Test : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    /// <summary>A cleanable sprite (32x32, alpha 205) 8 units wide, seen by cam.</summary>
+    /// <summary>A cleanable sprite (32x32, grey at alpha 205) 8 units wide, seen by cam.</summary>
     protected static CleanerTool Tool(GameObject parent, Camera cam, CleanerTool.ToolType type, Quaternion rot)
     {
         var g = O("Tex" + type, parent);
         g.transform.rotation = rot;
         g.transform.localScale = Vector3.one * 25;
         var sr = g.AddComponent<SpriteRenderer>();
-        sr.sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0, 0, 32, 32), Vector2.one * 0.5f);
+        var tex = new Texture2D(32, 32);
+        tex.SetPixels32(Enumerable.Repeat(new Color32(205, 205, 205, 205), 32 * 32).ToArray());
+        sr.sprite = Sprite.Create(tex, new Rect(0, 0, 32, 32), Vector2.one * 0.5f);
         var t = g.AddComponent<CleanerTool>();
         t.fillRenderer = sr;
         t.myCam = cam;

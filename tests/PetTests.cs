@@ -53,7 +53,7 @@ public class PetTests : HomeTest
         var dog = Walker("Dog", walk, 3, 0, "UseItem");
         dog.AddComponent<BoxCollider>();
         dog.AddComponent<DogWalk>().leash = O("Leash", dog, 0, 0, null, false);
-        Play(22, null, food, find, play, show, feed, walk);
+        Play(22, new[] { food, find, play, show, feed, walk });
 
         PickUpOrDrop("DogFood");
         PickUpOrDrop("DogBowl");

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -62,7 +61,7 @@ public class StoryTests : ChoreTest
         {
             x.quest.showTaskOnStart = false;
             x.targets.gameObject.AddComponent<Level1Manager>();
-            S.Obj("GirlFollowPoint", x.playerPrefab).transform.localPosition = new Vector3(1, 0, -1);
+            x.playerPrefab.transform.Find("GirlFollowPoint").localPosition = new Vector3(1, 0, -1);
             var ui = Add<SelectedCloth>("ClothesUI", null);
             done = Add<Button>("Done", ui.gameObject);
             ui.DoneButton = done.gameObject;
@@ -200,11 +199,8 @@ public class StoryTests : ChoreTest
         Assert.Equal(0.3f * Time.deltaTime, a.GetIKPositionWeight(AvatarIKGoal.RightHand), 4);
         Assert.Equal(new Vector3(1, 2, 3), a.GetIKHintPosition(AvatarIKHint.RightElbow));
 
-        var err = new StringWriter();
-        System.Console.SetError(err);
-        foreach (var m in new[] { "hitsound", "AttackHitEvent", "AttackStartEvent", "HideWeapon" }) F("Menu").SendMessage(m);
-        System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
-        Assert.Equal("", err.ToString());
+        foreach (var m in new[] { "hitsound", "AttackHitEvent", "AttackStartEvent", "HideWeapon" })
+            Assert.NotNull(F("Menu").GetComponent<MenuAnimationController>().GetType().GetMethod(m));
 
         var pipeScript = pipe.GetComponent<PipeObject>();
         int turns = 0;

@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 1 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
 
@@ -93,7 +93,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
+        public GameObject() : this("GameObject") { }
         public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool inScene)
         {
@@ -167,7 +167,7 @@ namespace UnityEngine
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
                 received |= Engine.Call(mb, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("No component of " + name + " takes the message " + methodName);
         }
 
         public static GameObject Find(string name)
@@ -238,7 +238,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on the inactive object " + name + ": nothing runs");
                 return null;
             }
             var c = new Coroutine { owner = this };
@@ -274,7 +274,6 @@ namespace UnityEngine
         public float progress;
         public bool allowSceneActivation = true;
         public bool isDone;
-        internal Action onDone;
     }
 
     public sealed class Coroutine : YieldInstruction

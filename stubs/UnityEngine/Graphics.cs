@@ -72,7 +72,7 @@ namespace UnityEngine
         public bool Raycast(Ray ray, out float enter)
         {
             float along = Vector3.Dot(ray.direction, normal);
-            if (Mathf.Approximately(along, 0f)) { enter = 0f; return false; }
+            if (Mathf.Abs(along) < 1e-6f) { enter = 0f; return false; }
             enter = -(Vector3.Dot(ray.origin, normal) + distance) / along;
             return enter > 0f;
         }
@@ -93,8 +93,8 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            // A new texture in Unity 5 starts grey and half-transparent-looking: (205, 205, 205, 205).
-            pixels = Enumerable.Repeat(new Color32(205, 205, 205, 205), width * height).ToArray();
+            // A new texture starts clear: every pixel (0, 0, 0, 0).
+            pixels = new Color32[width * height];
         }
 
         int Index(int x, int y) { return ((y % height + height) % height) * width + (x % width + width) % width; }

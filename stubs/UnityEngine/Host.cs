@@ -9,11 +9,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode
-    {
-        None, Space, Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
-    }
+    public enum KeyCode { O, P }
 
     /// <summary>
     /// Input as the host sets it. A press or release counts as "Down" or "Up" for the frame that
@@ -29,19 +25,13 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return held.Contains("mouse " + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains("mouse " + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains("mouse " + button); }
-        public static bool GetKey(KeyCode key) { return held.Contains(Name(key)); }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(Name(key)); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(Name(key)); }
-        public static bool GetKey(string name) { return held.Contains(name); }
         public static bool GetKeyDown(string name) { return down.Contains(name); }
         public static bool GetKeyUp(string name) { return up.Contains(name); }
         public static bool GetButton(string name) { return held.Contains("button " + name); }
-        public static bool GetButtonDown(string name) { return down.Contains("button " + name); }
-        public static bool GetButtonUp(string name) { return up.Contains("button " + name); }
         public static float GetAxis(string name) { float v; axes.TryGetValue(name, out v); return v; }
 
-        // Unity's key names: KeyCode.P is "p", KeyCode.UpArrow is "up".
-        static string Name(KeyCode key) { return key.ToString().Replace("Arrow", "").ToLowerInvariant(); }
+        // A key's name is its letter in lower case: KeyCode.P is "p".
+        static string Name(KeyCode key) { return key.ToString().ToLowerInvariant(); }
 
         static void Set(string name, bool pressed)
         {
@@ -52,7 +42,6 @@ namespace UnityEngine
         public static void SetMouse(Vector3 position, bool pressed, int button = 0) { mousePosition = position; Set("mouse " + button, pressed); }
         public static void PressKey(KeyCode key) { Set(Name(key), true); }
         public static void ReleaseKey(KeyCode key) { Set(Name(key), false); }
-        public static void SetButton(string name, bool pressed) { Set("button " + name, pressed); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
         internal static void EndFrame() { down.Clear(); up.Clear(); }
@@ -115,7 +104,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<KeyValuePair<AsyncOperation, string>> loads = new List<KeyValuePair<AsyncOperation, string>>();
 
         public static void LoadScene(string sceneName) { Queue(sceneName).progress = 0.9f; }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Queue(sceneName); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Queue(scenesInBuild[sceneBuildIndex]); }
 
         static AsyncOperation Queue(string sceneName)
@@ -138,7 +126,6 @@ namespace UnityEngine.SceneManagement
                 if (onSceneLoad != null) Engine.Load(() => onSceneLoad(load.Value));
                 op.progress = 1f;
                 op.isDone = true;
-                if (op.onDone != null) op.onDone();
             }
         }
     }
