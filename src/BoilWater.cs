@@ -35,7 +35,7 @@ public class BoilWater : MonoBehaviour {
         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);
         window.tag = "Untagged";
-        window.GetComponent<BoxCollider>();
+        window.GetComponent<BoxCollider>().enabled = false;
         SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.PickupButton, false);
         FindObjectOfType<Level7Manager>().Door.SetActive(true);
 

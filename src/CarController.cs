@@ -136,7 +136,7 @@ public class CarController : MonoBehaviour
             ApplyLocalPositionToVisuals(axleInfo.leftWheel.collider);
             ApplyLocalPositionToVisuals(axleInfo.rightWheel.collider);
 
-            axleInfo.leftWheel.mesh.Rotate((axleInfo.rightWheel.collider.rpm / 60) * 360 * Time.deltaTime, 0, 0);
+            axleInfo.leftWheel.mesh.Rotate((axleInfo.leftWheel.collider.rpm / 60) * 360 * Time.deltaTime, 0, 0);
             axleInfo.rightWheel.mesh.Rotate((axleInfo.rightWheel.collider.rpm / 60) * 360 * Time.deltaTime, 0, 0);
 
         }

@@ -73,7 +73,7 @@ public class CleanSnow : MonoBehaviour {
     void StopSnowParticle()
     {
         snowEffectNew.Stop();
-        Destroy(snowEffectNew);
+        Destroy(snowEffectNew.gameObject);
     }
     void Clean()
     {

@@ -8,7 +8,7 @@ public class FridgeTask : MonoBehaviour
     public void Open()
     {
         // Each call toggles the door; the meat becomes pickable only 1 second after opening, and
-        // closing disables it at once.
+        // closing disables it at once, with any enable still pending.
         isOPen = !isOPen;
         if (isOPen)
         {
@@ -16,6 +16,7 @@ public class FridgeTask : MonoBehaviour
         }
         else
         {
+            CancelInvoke("Active");
             MeatColliderActive.enabled = false;
         }
     }

@@ -23,7 +23,8 @@ public class LawnMowerTask : MonoBehaviour {
             // lookRotate stays on during that second and goes off in Attach.
             player.GetComponent<HandPosition>().lookRotate = true;
             // Attached only becomes true inside Attach, so a second call within that second starts
-            // the attach steps again.
+            // the attach steps again and moves the one pending Attach to a second after it.
+            CancelInvoke("Attach");
             Invoke("Attach",1);
             
             _player.GetComponent<Animator>().SetTrigger("cutter");

@@ -56,11 +56,12 @@ public class Level12bManager : MonoBehaviour
     }
     void ChangeDialog()
     {
-        // While the TV still works Dad refuses and the player is freed; after the antenna drops he
-        // agrees and the task ends won four seconds later.
+        // While the TV still works Dad refuses, can be asked again and the player is freed; after
+        // the antenna drops he agrees and the task ends won four seconds later.
         if (!antennaDropped)
         {
             SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Not now! Can't you see I'm watching TV. ");
+            Dad.tag = "UseItem";
             Invoke("deleteDialog", 2f);
             FindObjectOfType<PlayerController>().isBusy = false;
 

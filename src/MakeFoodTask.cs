@@ -73,6 +73,7 @@ public class MakeFoodTask : MonoBehaviour {
 			flameSmoke.SetActive (true);
 			SingletonForScripts<TutorialManager>.Instance.ShowOrHide(_tutorial.timer,true);
 			SingletonForScripts<References>.Instance.TimerImage.fillAmount = 0;
+			CancelInvoke("Timer");
 			Invoke("Timer",1f);
 			SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.GRILL);
 		} else {

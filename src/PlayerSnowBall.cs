@@ -42,7 +42,7 @@ public class PlayerSnowBall : MonoBehaviour
 		bar.fillAmount = 1;
 		player = GameObject.FindGameObjectWithTag ("Player").GetComponent<Animator> ();
 		isDuck = false;
-		FindObjectOfType<PlayerController>().isBusy = false;
+		FindObjectOfType<PlayerController>().isBusy = true;
 	}
 
 	void Update ()
@@ -151,11 +151,11 @@ public class PlayerSnowBall : MonoBehaviour
 		snow.transform.parent = null;
 
 		// Keeps the starting speed size of about 11.2 but points it along the player's facing,
-		// then adds 2 upward.
-		speed = speed.magnitude * GameObject.FindGameObjectWithTag ("Player").transform.forward;
-		speed.y += 2f;
+		// then adds 2 upward; speed itself stays as it was, so every throw is as strong.
+		Vector3 throwSpeed = speed.magnitude * GameObject.FindGameObjectWithTag ("Player").transform.forward;
+		throwSpeed.y += 2f;
 		snow.GetComponent<Rigidbody> ().useGravity = true;
-		snow.GetComponent<Rigidbody> ().AddForce (speed, ForceMode.Impulse);
+		snow.GetComponent<Rigidbody> ().AddForce (throwSpeed, ForceMode.Impulse);
 		isThrowing = false;
 	}
 

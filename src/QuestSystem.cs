@@ -333,7 +333,7 @@ public class QuestSystem : MonoBehaviour
                 CamShow.enabled = true;
                 CamShow.transform.position = AllLevels[Constants.newLevelOrder].LevelTask[taskNumber-1].finalCam.position;
                 CamShow.transform.localEulerAngles = AllLevels[Constants.newLevelOrder].LevelTask[taskNumber-1].finalCam.localEulerAngles;
-                SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.LEVELCOMPLETIONSOUND);
+                SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.LEVELFAIL);
                 // Undoes the increment from TaskComplete so the index points at the failed task
                 // again. For example, failing the second task takes taskNumber from 2 back to 1.
                 taskNumber--;

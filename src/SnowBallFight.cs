@@ -55,10 +55,10 @@ public class SnowBallFight : MonoBehaviour
 		
 		snow.transform.parent = null;
 		hand.transform.LookAt(GameObject.FindGameObjectWithTag ("Player").transform);
-		speed = speed.magnitude * hand.forward;
-		speed.y += 4.5f;
+		Vector3 throwSpeed = speed.magnitude * hand.forward;
+		throwSpeed.y += 4.5f;
 		snow.GetComponent<Rigidbody> ().useGravity = true;
-		snow.GetComponent<Rigidbody> ().AddForce (speed, ForceMode.Impulse);
+		snow.GetComponent<Rigidbody> ().AddForce (throwSpeed, ForceMode.Impulse);
 		
 		// Stops scheduling throws once the player is down to one health.
 		if (player.health > 1) {

@@ -55,10 +55,11 @@ public class SnowballScript : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// If a ball is destroyed when none are left and enemies remain, the fight is marked as lost.
+	/// If a player's ball is destroyed when none are left and enemies remain, the fight is marked
+	/// as lost.
 	/// </summary>
 	void OnDestroy(){
-		if(FindObjectOfType<PlayerSnowBall>()){
+		if(FindObjectOfType<PlayerSnowBall>() && name.Contains ("Player")){
 			if (FindObjectOfType<PlayerSnowBall> ().snowballLeft <= 0 && FindObjectOfType<PlayerSnowBall> ().enemy > 0)
 				FindObjectOfType<PlayerSnowBall> ().LastBallMissed = true;
 		}

@@ -29,7 +29,7 @@ public class ThrowBall : MonoBehaviour
             // Unparenting and turning off kinematic hand the ball over to physics.
             gameObject.transform.SetParent(null);
             GetComponent<Rigidbody>().isKinematic = false;
-            GetComponent<Rigidbody>().AddForce(Direction.position * Force, ForceMode.Impulse);
+            GetComponent<Rigidbody>().AddForce((Direction.position - transform.position).normalized * Force, ForceMode.Impulse);
         }
     }
 }

@@ -29,6 +29,7 @@ public class LevelTaskTests : GameTest
         S.Touch(p, GameObject.Find("Junk"), false);
 
         Use("LawnMower");
+        Use("LawnMower");
         mower = GameObject.Find("LawnMower").GetComponent<LawnMowerTask>();
         Assert.True(mower.Smoke.activeSelf);
         Assert.True(mower.GetComponent<AudioSource>().isPlaying);
@@ -84,8 +85,7 @@ public class LevelTaskTests : GameTest
         var tv = S.TaskPrefab("Antenna");
         var m = Add<Level12bManager>("Manager", tv);
         m.TV = O("TV", tv);
-        m.Dad = Add<Animator>("Dad", tv);
-        O("DAD", m.Dad.gameObject, tag: "UseItem");
+        m.Dad = Add<Animator>("DAD", tv, tag: "UseItem");
         m.Antenna = Add<Animator>("Antenna", tv, 2, tag: "UseItem");
         m.Antenna.enabled = false;
         m.Antenna.gameObject.AddComponent<BoxCollider>();

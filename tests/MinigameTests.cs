@@ -168,6 +168,7 @@ public class MinigameTests : T3Test
             b.WaterJug = O("Jug", t, tag: "PickupItem", active: false);
             O("WaterEffect", b.WaterJug, active: false);
             b.window = O("Window", t, tag: "dropPlace");
+            b.window.AddComponent<BoxCollider>();
             var u = O("WaterBottle", t, tag: "UseItem");
             u.AddComponent<BoxCollider>();
             u.AddComponent<Animator>();

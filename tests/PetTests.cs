@@ -76,7 +76,8 @@ public class PetTests : HomeTest
         Assert.False(P.GetComponent<HandPosition>().Grabed);
         Engine.Run(1f);
         Assert.Null(F("FootBall").transform.parent);
-        Assert.Single(F("FootBall").GetComponent<Rigidbody>().forces);
+        var thrown = F("FootBall");
+        Assert.True((F("Aim").transform.position - thrown.transform.position).normalized * 2 == thrown.GetComponent<Rigidbody>().forces.Single());
         RunUntil(() => F("FootBall").transform.parent == F("Mouth").transform);
         RunUntil(() => ObjectiveNumber == 3);
         Assert.False(Find<CatBallTask>().active);

@@ -158,9 +158,12 @@ public class WinterTests : T3Test
         Assert.Equal(1, ObjectiveNumber);
         Assert.Equal("15", F("Count").GetComponent<Text>().text);
         Input.SetAxis("Horizontal", 1);
+        ETCInput.SetButton("Up", true);
         Run(2);
         Input.SetAxis("Horizontal", 0);
+        ETCInput.SetButton("Up", false);
         Assert.InRange(Quaternion.Angle(P.transform.rotation, F("SnowPlayer").transform.rotation), 36, 40.5f);
+        Assert.Equal(F("FightStart").transform.position, P.transform.position);
 
         BoyHits(1);
         Assert.Equal(0.9f, Health, 3);
@@ -170,19 +173,24 @@ public class WinterTests : T3Test
         Key(KeyCode.P, false);
         Assert.Equal(0.9f, Health, 3);
 
+        // Five hits, nine balls that land nowhere, then the last ball is in the air when a boy's
+        // ball is gone; it still takes the third boy down.
         var hand = P.GetComponent<HandPosition>().RightHand;
-        for (int i = 0; i < 6; i++)
+        Vector3 first = Vector3.zero;
+        for (int i = 0; i < 15; i++)
         {
+            if (i == 14) { BoyHits(3); Run(1.5f); }
             Key(KeyCode.O, true);
             Key(KeyCode.O, false);
             var ball = hand.GetChild(hand.childCount - 1).gameObject;
             Anim("PlayerThrowSnowBall");
             Assert.Null(ball.transform.parent);
-            Assert.NotEmpty(ball.GetComponent<Rigidbody>().forces);
+            if (i == 0) first = ball.GetComponent<Rigidbody>().forces[0];
+            Assert.True(first == ball.GetComponent<Rigidbody>().forces[0]);
             Run(1.1f);
-            ball.SendMessage("OnTriggerEnter", F("Boy" + (i / 2 + 1)).GetComponent<BoxCollider>());
+            if (i < 5 || i == 14) ball.SendMessage("OnTriggerEnter", F("Boy" + (i < 5 ? i / 2 + 1 : 3)).GetComponent<BoxCollider>());
         }
-        Assert.Equal("9", F("Count").GetComponent<Text>().text);
+        Assert.Equal("0", F("Count").GetComponent<Text>().text);
         Assert.True(F("Boy3").GetComponent<Animator>().IsTriggerSet("Run"));
         Ended(true);
     }
