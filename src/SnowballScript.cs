@@ -59,7 +59,7 @@ public class SnowballScript : MonoBehaviour
 	/// as lost.
 	/// </summary>
 	void OnDestroy(){
-		if(FindObjectOfType<PlayerSnowBall>() && name.Contains ("Player")){
+		if(name.Contains ("Player") && FindObjectOfType<PlayerSnowBall>()){
 			if (FindObjectOfType<PlayerSnowBall> ().snowballLeft <= 0 && FindObjectOfType<PlayerSnowBall> ().enemy > 0)
 				FindObjectOfType<PlayerSnowBall> ().LastBallMissed = true;
 		}
