@@ -30,7 +30,7 @@ public class Cleaner
         {
             for (int j = 0; j < (int)sizex; j++)
             {
-                Vector2 p = new Vector2((float)j, (float)i) + pixelPosition;
+                Vector2 p = new Vector2(j, i) + pixelPosition;
                 // Distance is measured from pixel centres.
                 Vector2 pc = p + new Vector2(0.5f, 0.5f);
                 // Distance to the nearest point on the from-to segment gives a capsule-shaped
@@ -80,7 +80,7 @@ public class Cleaner
         {
             for (int j = 0; j < (int)sizex; j++)
             {
-                Vector2 p = new Vector2((float)j, (float)i) + pixelPosition;
+                Vector2 p = new Vector2(j, i) + pixelPosition;
                 Vector2 pc = p + new Vector2(0.5f, 0.5f);
                 float d = (pc - Mathfx.NearestPointStrict(from, to, pc)).sqrMagnitude;
                 if (d > sqrRad)
@@ -122,7 +122,7 @@ public class Cleaner
         {
             for (int j = 0; j < (int)sizex; j++)
             {
-                Vector2 p = new Vector2((float)j, (float)i) + pixelPosition;
+                Vector2 p = new Vector2(j, i) + pixelPosition;
                 Vector2 pc = p + new Vector2(0.5f, 0.5f);
                 // Distance is taken to the centre point, not to a segment.
                 float d = (pc - position).sqrMagnitude;

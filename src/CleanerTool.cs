@@ -263,15 +263,15 @@ public partial class CleanerTool : MonoBehaviour
         }
         if(type == ToolType.Scraper)
         {
-            Cleaner.ScraperClean(fillTexture, ref_Texture, (Vector2)p1, (Vector2)p2, scraperSize, hardness);
+            Cleaner.ScraperClean(fillTexture, ref_Texture, p1, p2, scraperSize, hardness);
         }
         else if(type == ToolType.Towel)
         {
-            Cleaner.TowelClean(fillTexture, (Vector2)p1, (Vector2)p2, brushRadious, hardness);
+            Cleaner.TowelClean(fillTexture, p1, p2, brushRadious, hardness);
         }
         else
         {
-            Cleaner.ShovelClean(fillTexture, ref_Texture, (Vector2)p1, scraperSize, hardness);
+            Cleaner.ShovelClean(fillTexture, ref_Texture, p1, scraperSize, hardness);
         }
         // Apply uploads the edited pixels to the GPU; without it the sprite would not change on
         // screen.

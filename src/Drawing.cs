@@ -29,7 +29,7 @@ public class Drawing
         {
             for (int j = 0; j < (int)sizex; j++)
             {
-                Vector2 p = new Vector2((float)j, (float)i) + pixelPosition;
+                Vector2 p = new Vector2(j, i) + pixelPosition;
                 Vector2 pc = p + new Vector2(0.5f, 0.5f);
                 // Nearest point on the segment makes the stroke a capsule between the two mouse
                 // positions.
@@ -75,7 +75,7 @@ public class Drawing
         {
             for (int j = 0; j < (int)sizex; j++)
             {
-                Vector2 p = new Vector2((float)j, (float)i) + pixelPosition;
+                Vector2 p = new Vector2(j, i) + pixelPosition;
                 Vector2 pc = p + new Vector2(0.5f, 0.5f);
                 float d = (pc - Mathfx.NearestPointStrict(from, to, pc)).sqrMagnitude;
                 if (d > sqrRad)

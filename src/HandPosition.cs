@@ -664,11 +664,11 @@ public class HandPosition : MonoBehaviour
 			if (SingletonForScripts<TutorialManager>.Instance.Level2Tutorial.activeInHierarchy) {
 				SingletonForScripts<TutorialManager>.Instance.Level2Tutorial.SetActive (false);
 			} 
-			if ((bool)GetComponent<InteractionManager> ().ToPickUp.GetComponent<DropTask> ()) {
+			if (GetComponent<InteractionManager> ().ToPickUp.GetComponent<DropTask> ()) {
 				SingletonForScripts<References>.Instance.ShowHideButton (ButtonType.PickupButton, false);
-			}if ((bool)GetComponent<InteractionManager> ().ToPickUp.GetComponent<FindTask> ()) {
+			}if (GetComponent<InteractionManager> ().ToPickUp.GetComponent<FindTask> ()) {
 				GetComponent<InteractionManager> ().ToPickUp.GetComponent<FindTask> ().Picked ();
-			}if ((bool)GetComponent<InteractionManager> ().ToPickUp.GetComponent<ThrowBall> ()) {
+			}if (GetComponent<InteractionManager> ().ToPickUp.GetComponent<ThrowBall> ()) {
 				GetComponent<InteractionManager> ().ToPickUp.GetComponent<ThrowBall> ().Throw ();
 			}
 		}
@@ -876,7 +876,7 @@ public class HandPosition : MonoBehaviour
 		GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
 	}
 	private void StickPoster(){
-		if ((bool)GetComponent<InteractionManager> ().ToUse && (bool)GetComponent<InteractionManager> ().ToUse.GetComponent<PostTask> ()) {
+		if (GetComponent<InteractionManager> ().ToUse && GetComponent<InteractionManager> ().ToUse.GetComponent<PostTask> ()) {
 			GetComponent<InteractionManager> ().ToUse.GetComponent<PostTask> ().ResetPoster ();
 		}
 	}

@@ -15,7 +15,7 @@ public class MovingFireCollision : MonoBehaviour
     {
 	    if(FindObjectOfType<Level10Manager>().fireMoving){
 		    Hit=Hit+1;
-		    fire.insectsLeft.fillAmount=(float) Hit/(float)50;
+		    fire.insectsLeft.fillAmount=(float) Hit/50f;
 		    if(Hit==50)
 		    {
 			    this.GetComponent<NavMeshAgent>().enabled=false;
