@@ -89,14 +89,14 @@ public class DoorOpener : MonoBehaviour {
         if (Type == DoorOpenType.Slide) {
             float time = 0;
             Vector3 startPosition = targetMesh.position;
-            Vector3 closePosition = OpenPosition.position;
+            Vector3 openPosition = OpenPosition.position;
 
             // time reaches 1 after about 1/speed seconds, so speed 2 takes about 0.5 s. Lerp
             // clamps t at 1, so the last frame lands exactly on the target. With speed 0 the loop
             // never ends.
             while (time < 1) {
                 time += Time.deltaTime * speed;
-                targetMesh.position = Vector3.Lerp(startPosition, closePosition, time);
+                targetMesh.position = Vector3.Lerp(startPosition, openPosition, time);
                 yield return null;
             }
 
@@ -107,11 +107,11 @@ public class DoorOpener : MonoBehaviour {
         else {
             float time = 0;
             Quaternion startRotation = targetMesh.rotation;
-            Quaternion closeRotation = OpenPosition.rotation;
+            Quaternion openRotation = OpenPosition.rotation;
 
             while (time < 1) {
                 time += Time.deltaTime * speed;
-                targetMesh.rotation = Quaternion.Lerp(startRotation, closeRotation, time);
+                targetMesh.rotation = Quaternion.Lerp(startRotation, openRotation, time);
                 yield return null;
             }
 

@@ -144,20 +144,20 @@ public class QuestSystem : MonoBehaviour
     /// </summary>
     private void initPlayerForLevel(Mission mission)
     {
-        GameObject playerPrefab = null;
+        GameObject player = null;
         switch (mission.current_player)
         {
             case PlayerTypes.Dad:
-                playerPrefab = Instantiate(SingletonForScripts<References>.Instance.players[0]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[0]);
                 break;
             case PlayerTypes.Mom:
-                playerPrefab = Instantiate(SingletonForScripts<References>.Instance.players[1]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[1]);
                 break;
             case PlayerTypes.Boy:
-                playerPrefab = Instantiate(SingletonForScripts<References>.Instance.players[2]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[2]);
                 break;
             case PlayerTypes.Girl:
-                playerPrefab = Instantiate(SingletonForScripts<References>.Instance.players[3]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[3]);
                 break;
             // Any other value falls back to Mom. The recursion ends because Mom has its own case.
             default:
@@ -166,9 +166,9 @@ public class QuestSystem : MonoBehaviour
                 break;
         }
 
-        if (playerPrefab)
+        if (player)
         {
-            playerPrefab.transform.CopyTransform(SingletonForScripts<References>.Instance.playerPositions[mission.startPositionIndex]);
+            player.transform.CopyTransform(SingletonForScripts<References>.Instance.playerPositions[mission.startPositionIndex]);
         }
         else
         {

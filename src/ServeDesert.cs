@@ -9,9 +9,9 @@ public class ServeDesert : MonoBehaviour
 	void Start ()
 	{
 		// Hides the object named "FootBall001" if the scene has one; a missing object is ignored.
-		GameObject obj = GameObject.Find ("FootBall001");
-		if (obj) {
-			obj.SetActive (false);
+		GameObject footBall = GameObject.Find ("FootBall001");
+		if (footBall) {
+			footBall.SetActive (false);
 		}
 	}
 

@@ -5,7 +5,7 @@ public class TextureAnimation : MonoBehaviour
 	
 	public Renderer rend;
 	
-	float scaleX = 1f;
+	float offsetX = 1f;
 	// Use this for initialization
 	void Start ()
 	{
@@ -17,7 +17,7 @@ public class TextureAnimation : MonoBehaviour
 	{
 		// The offset drops by 0.22 per second, scrolling the main texture horizontally. Y stays
 		// fixed at 1.
-		scaleX -= Time.deltaTime * 0.22f;
-        rend.material.mainTextureOffset = new Vector2(scaleX, 1);
+		offsetX -= Time.deltaTime * 0.22f;
+        rend.material.mainTextureOffset = new Vector2(offsetX, 1);
 	}
 }
