@@ -39,7 +39,7 @@ public class CutSceneManager : MonoBehaviour {
 
     public void LoadMainMenu()
     {
-        SingeltonBase<GameManager>.Instance.LoadLoadingScreen(1);
+        SingeltonBase<GameManager>.Instance.LoadLoadingScreen(GameManager.MainMenuScene);
     }
 	
 	public void LoadStoryText()

@@ -232,7 +232,7 @@ public class HandPosition : MonoBehaviour
 				animator.SetTrigger("pickSocks");
                 // ActivateNextArrows runs only when the level index is 0. For DogFood it is 2 and
                 // for SchoolBag/Baby it is 1, matching the level each item belongs to.
-                if (Constants.selectedLevel==0)
+                if (Constants.selectedLevel==LevelType.Level1)
                 {
 					FindObjectOfType<ArrowsController>().ActivateNextArrows();
 				}
@@ -245,7 +245,7 @@ public class HandPosition : MonoBehaviour
 			else if (GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("DogFood") && !Grabed)
 			{
 				animator.SetTrigger("pickBottle");
-				if (Constants.selectedLevel == 2)
+				if (Constants.selectedLevel == LevelType.Level3)
 				{
 					FindObjectOfType<ArrowsController>().ActivateNextArrows();
 				}
@@ -265,7 +265,7 @@ public class HandPosition : MonoBehaviour
             else if ((GetComponent<InteractionManager> ().ToPickUp.gameObject.name.Contains ("SchoolBag") || GetComponent<InteractionManager>().ToPickUp.gameObject.name.Contains("Baby")) && !Grabed)//schoolbag
             {
 				animator.SetTrigger ("pickBag");
-				if(Constants.selectedLevel == 1)
+				if(Constants.selectedLevel == LevelType.Level2)
 				{
 					FindObjectOfType<ArrowsController>().ActivateNextArrows();
                 }

@@ -119,7 +119,7 @@ public class MenuItemInteraction : MonoBehaviour
     void UseButton()
     {
         // Levels 0 and 1 only: the use-button hint goes away after the first use.
-        if (Constants.selectedLevel < 2 && SingletonForScripts<TutorialManager>.Instance.UseButton)
+        if (Constants.selectedLevel < LevelType.Level3 && SingletonForScripts<TutorialManager>.Instance.UseButton)
         {
             SingletonForScripts<TutorialManager>.Instance.ShowOrHide(_tutorial.UseButton, false);
         }

@@ -148,16 +148,16 @@ public class QuestSystem : MonoBehaviour
         switch (mission.current_player)
         {
             case PlayerTypes.Dad:
-                player = Instantiate(SingletonForScripts<References>.Instance.players[0]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[(int)PlayerTypes.Dad]);
                 break;
             case PlayerTypes.Mom:
-                player = Instantiate(SingletonForScripts<References>.Instance.players[1]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[(int)PlayerTypes.Mom]);
                 break;
             case PlayerTypes.Boy:
-                player = Instantiate(SingletonForScripts<References>.Instance.players[2]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[(int)PlayerTypes.Boy]);
                 break;
             case PlayerTypes.Girl:
-                player = Instantiate(SingletonForScripts<References>.Instance.players[3]);
+                player = Instantiate(SingletonForScripts<References>.Instance.players[(int)PlayerTypes.Girl]);
                 break;
             // Any other value falls back to Mom. The recursion ends because Mom has its own case.
             default:
