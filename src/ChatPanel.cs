@@ -47,8 +47,7 @@ public class ChatPanel : MonoBehaviour
                 // Viewport coordinates run 0..1 across the screen; WorldPosition converts them to
                 // anchored canvas units.
                 ViewportPosition = Camera.main.WorldToViewportPoint(_object.position);
-                Vector2 GetPosition = WorldPosition(current_set);
-                GetComponent<RectTransform>().anchoredPosition = GetPosition;
+                GetComponent<RectTransform>().anchoredPosition = WorldPosition(current_set);
 
             }
             else if (CanvasRect.GetComponent<Canvas>().renderMode == RenderMode.WorldSpace)

@@ -40,7 +40,7 @@ public class LoadingController : MonoBehaviour
         _Debug.LogError("Previous Scene Mode: " + SingeltonBase<GameManager>.Instance.GetPreviousGameState());
         _Debug.LogInfo("ConstantSelectedLevel: " + Constants.selectedLevel);
         // newLevelOrder must be a valid index into MissionBriefing.
-        DiscriptionTxt.text = Constants.MissionBriefing[Constants.newLevelOrder].ToString();
+        DiscriptionTxt.text = Constants.MissionBriefing[Constants.newLevelOrder];
       
     }
 

@@ -66,16 +66,16 @@ public class MenuItemInteraction : MonoBehaviour
                 break;
 
             case "help":
-                TalkingBehaviour clock_help = GameObject.FindWithTag("Player").GetComponent<TalkingBehaviour>();
+                TalkingBehaviour talk_help = GameObject.FindWithTag("Player").GetComponent<TalkingBehaviour>();
                 EventSystem.current.currentSelectedGameObject.SetActive(false);
-                clock_help.Set_CurrentTalkType("help");
-                clock_help.Talk_To_NPC();
+                talk_help.Set_CurrentTalkType("help");
+                talk_help.Talk_To_NPC();
                 break;
 
             case "talk":
-                TalkingBehaviour clock_greet = GameObject.FindWithTag("Player").GetComponent<TalkingBehaviour>();
-                clock_greet.Set_CurrentTalkType("greet");
-                clock_greet.Talk_To_NPC();
+                TalkingBehaviour talk_greet = GameObject.FindWithTag("Player").GetComponent<TalkingBehaviour>();
+                talk_greet.Set_CurrentTalkType("greet");
+                talk_greet.Talk_To_NPC();
                 break;
 
             case "Run":
